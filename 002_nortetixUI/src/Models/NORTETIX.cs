@@ -1,0 +1,9 @@
+namespace nortetix.UI.Models
+{
+    /// <summary>
+    /// Has no members, so this type holds no state and defines no behaviour.
+    /// </summary>
+    class NORTETIX
+    {
+    }
+}
