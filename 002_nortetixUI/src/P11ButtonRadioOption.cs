@@ -100,7 +100,7 @@ public class P11ButtonRadioOption<TValue> : ComponentBase
     /// </summary>
     [Parameter]
     [CascadingParameter(Name = "ButtonSize")]
-    public Size InheritedSize { get; set; } = Size.Medium;
+    public Size InheritedSize { get; set; } = nortetix.UI.Size.Medium;
 
     /// <summary>
     /// A locally set Size takes precedence over the cascaded size. Medium maps to no extra class.
@@ -277,8 +277,8 @@ public class P11ButtonRadioOption<TValue> : ComponentBase
     /// <param name="size">The size of the button.</param>
     private static string GetSizeClass(Size size) => size switch
     {
-        Size.Small => "btn-sm",
-        Size.Large => "btn-lg",
+        nortetix.UI.Size.Small => "btn-sm",
+        nortetix.UI.Size.Large => "btn-lg",
         _ => string.Empty, // Medium is the default
     };
 

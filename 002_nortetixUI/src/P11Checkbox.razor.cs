@@ -144,6 +144,12 @@ public partial class P11Checkbox<TValue> : ComponentBase
         }
     }
 
+    private void UpdateCheckedState()
+    {
+        // bool and a non-null bool? both box to bool; null leaves the box unchecked.
+        _isChecked = Value is true;
+    }
+
     private void PerformValidation()
     {
         // Nullable<bool> unwraps to bool, so bool and bool? both pass. Any other TValue adds an

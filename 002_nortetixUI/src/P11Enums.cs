@@ -72,7 +72,10 @@ namespace nortetix.UI
         Error,
         Question,
         Success,
-        Custom
+        Custom,
+        None,
+        Info = Information,
+        Neutral = None
     }
 
     public enum DrawerPosition
@@ -128,7 +131,8 @@ namespace nortetix.UI
         Swing,
         SkewRight,
         SkewLeft,
-        SlideIn
+        SlideIn,
+        Lift = ShadowLift
     }
 
     public enum HtmlType
@@ -144,7 +148,8 @@ namespace nortetix.UI
     public enum IconPosition
     {
         Start, End,
-        None
+        None,
+        Left = Start
     }
 
     public enum InputLabelDisplayMode
@@ -240,7 +245,8 @@ namespace nortetix.UI
     {
         Default,
         Centered,
-        Scrollable
+        Scrollable,
+        Fixed
     }
 
     // ✅ Device types for platform-specific navigation
@@ -254,7 +260,11 @@ namespace nortetix.UI
         MAC = 1,
         ANDROID = 2,
         IPHONE = 3,
-        WEB = 4
+        WEB = 4,
+        Iphone = IPHONE,
+        iOS = IPHONE,
+        Android = ANDROID,
+        Desktop = WEB
     }
 
     public enum OffcanvasPosition
@@ -277,6 +287,7 @@ namespace nortetix.UI
         KenBurns,
         Parallax,
         BlurReveal,
+        CrossFade,
         /// <summary>
         /// None is last; the default (0) for this enum is Slide.
         /// </summary>
@@ -289,7 +300,9 @@ namespace nortetix.UI
         Gallery,
         Carousel,
         Category,
-        Selection
+        Selection,
+        Hero,
+        Independent
     }
 
     public enum P11ChartAlign
@@ -485,7 +498,9 @@ namespace nortetix.UI
     {
         Small,
         Medium,
-        Large
+        Large,
+        ExtraSmall,
+        small = Small
     }
 
     public enum TextTransform
@@ -499,7 +514,8 @@ namespace nortetix.UI
     {
         TopStart, TopCenter, TopEnd,
         MiddleStart, MiddleCenter, MiddleEnd,
-        BottomStart, BottomCenter, BottomEnd
+        BottomStart, BottomCenter, BottomEnd,
+        TopRight = TopEnd
     }
 
     public enum Weight

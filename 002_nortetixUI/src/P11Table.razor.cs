@@ -183,10 +183,14 @@ namespace nortetix.UI
 
             // This sits outside the if/else, so child columns still register when the error alert
             // takes the table's place.
-            __Blazor.nortetix.UI.P11Table.TypeInference.CreateCascadingValue_0<P11Table<TItem>>(__builder, 28, 29, this, 30, true, 31, (RenderTreeBuilder __builder2) =>
+            __builder.OpenComponent<CascadingValue<P11Table<TItem>>>(28);
+            __builder.AddComponentParameter(29, "Value", this);
+            __builder.AddComponentParameter(30, "IsFixed", true);
+            __builder.AddComponentParameter(31, "ChildContent", (RenderFragment)((RenderTreeBuilder __builder2) =>
             {
                 __builder2.AddContent(32, ChildContent);
-            });
+            }));
+            __builder.CloseComponent();
         }
     }
 }

@@ -263,7 +263,9 @@ namespace nortetix.UI
                 // HasValidationErrors also controls.
                 __builder.AddAttribute(26, "class", "invalid-feedback");
 
-                __Blazor.nortetix.UI.P11Textarea.TypeInference.CreateValidationMessage_0<TValue>(__builder, 27, 28, ValidationFor);
+                __builder.OpenComponent<ValidationMessage<TValue>>(27);
+                __builder.AddComponentParameter(28, "For", ValidationFor);
+                __builder.CloseComponent();
 
                 __builder.CloseElement();
             }

@@ -1,0 +1,5 @@
+namespace nortetix.UI;
+
+public class P11Select<TItem, TValue> : P11SelectBase<TItem, TValue>
+{
+}

@@ -1,0 +1,7 @@
+using Microsoft.AspNetCore.Components;
+
+namespace nortetix.UI;
+
+public class P11Toast : ComponentBase
+{
+}
