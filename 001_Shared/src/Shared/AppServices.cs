@@ -10,6 +10,16 @@ namespace Shared
     {
         public static IServiceCollection AddAppServices(this IServiceCollection services)
         {
+            // Each pair of interfaces answers with the same instance of the circuit.
+            services.AddScoped<Extensions.Services.AppState.AppState>();
+            services.AddScoped<Extensions.Services.AppState.IAppState>(sp => sp.GetRequiredService<Extensions.Services.AppState.AppState>());
+            services.AddScoped<pE.Services.AppState.IAppStateBase>(sp => sp.GetRequiredService<Extensions.Services.AppState.AppState>());
+            services.AddScoped<Extensions.Services.GlobalState.GlobalState>();
+            services.AddScoped<Extensions.Services.GlobalState.IGlobalState>(sp => sp.GetRequiredService<Extensions.Services.GlobalState.GlobalState>());
+            services.AddScoped<pE.Services.GlobalState.IGlobalStateBase>(sp => sp.GetRequiredService<Extensions.Services.GlobalState.GlobalState>());
+            services.AddScoped<Extensions.Services.Platform.Platform>();
+            services.AddScoped<Extensions.Services.Platform.IPlatform>(sp => sp.GetRequiredService<Extensions.Services.Platform.Platform>());
+            services.AddScoped<pE.Services.Platform.IPlatformBase>(sp => sp.GetRequiredService<Extensions.Services.Platform.Platform>());
             return services;
         }
     }

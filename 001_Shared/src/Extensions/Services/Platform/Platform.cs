@@ -1,0 +1,39 @@
+using Microsoft.JSInterop;
+using pE.Services.Platform;
+
+namespace Extensions.Services.Platform
+{
+    public interface IPlatform : IPlatformBase
+    {
+        PLATFORMS GetCurrPlatform();
+        Task RegisterNativeNavigationAsync<T>(DotNetObjectReference<T> reference) where T : class;
+        Task NavigateBackAsync();
+        Task ExitAppAsync();
+    }
+
+    /// <summary>
+    /// The platform of this web program: a browser.
+    /// </summary>
+    public class Platform : PlatformBase, IPlatform
+    {
+        public Platform(IServiceProvider serviceProvider) : base(serviceProvider)
+        {
+        }
+
+        public PLATFORMS GetCurrPlatform() => PLATFORMS.WEB;
+
+        /// <summary>
+        /// A browser has no native back bridge: its own Back button moves through the history,
+        /// which the router follows. So there is nothing to register.
+        /// </summary>
+        public Task RegisterNativeNavigationAsync<T>(DotNetObjectReference<T> reference) where T : class => Task.CompletedTask;
+
+        public async Task NavigateBackAsync() => await JSRuntime.InvokeVoidAsync("history.back");
+
+        /// <summary>
+        /// A browser cannot leave an app: this asks to close the window, which the browser allows
+        /// only for a window that a script opened, and ignores otherwise.
+        /// </summary>
+        public async Task ExitAppAsync() => await JSRuntime.InvokeVoidAsync("window.close");
+    }
+}

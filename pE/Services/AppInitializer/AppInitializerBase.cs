@@ -1,0 +1,13 @@
+namespace pE.Services.AppInitializer
+{
+    public interface IAppInitializerBase
+    {
+    }
+
+    public class AppInitializerBase : IAppInitializerBase
+    {
+        public AppInitializerBase(IServiceProvider serviceProvider)
+        {
+        }
+    }
+}
