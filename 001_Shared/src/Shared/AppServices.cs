@@ -1,4 +1,6 @@
 using Microsoft.Extensions.DependencyInjection;
+using pE.Services.Dam;
+using Shared.Services.App;
 
 namespace Shared
 {
@@ -10,6 +12,9 @@ namespace Shared
     {
         public static IServiceCollection AddAppServices(this IServiceCollection services)
         {
+            // Data access on the SQLite file named by ConnectionStrings:pE.
+            services.AddScoped<IDamBase, DamBase>();
+            services.AddScoped<DrawerService>();
             return services;
         }
     }

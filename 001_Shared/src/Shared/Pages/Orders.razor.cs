@@ -7,7 +7,6 @@ using Microsoft.JSInterop;
 using static nortetix.UI.Size;
 using static Shared.Services.Onboard.OnboardStateService;
 using pE.DbApp.Models;
-using pE.Models.DAM;
 using static nortetix.UI.ButtonVariant;
 using nortetix.UI;
 using static nortetix.UI.LabelVariant;

@@ -5,7 +5,6 @@ using nortetix.UI.Services;
 using pE.DbApp.Models;
 using pE.Models;
 using pE.Services.AppState;
-using pE.Services.Db;
 using pE.Services.GlobalState;
 using pE.Services.SqlClient;
 using pE.Utility;

@@ -3,7 +3,6 @@ using pE.DbApp.Models;
 using pE.Services.AppState;
 using pE.Services.Dam;
 using pE.Services.SqlClient;
-using Tools.CS;
 
 namespace Shared.Services.Db
 {

@@ -4,7 +4,6 @@ using pE.Services.AppState;
 using pE.Services.Dam;
 using pE.Services.SqlClient;
 using System;
-using Tools.CS;
 
 namespace Shared.Services.Db
 {

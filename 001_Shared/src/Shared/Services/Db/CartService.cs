@@ -3,8 +3,6 @@ using pE.DbApp.Models;
 using pE.Services.AppState;
 using pE.Services.Dam;
 using pE.Services.SqlClient;
-using pExtensions3.Service.Base;
-using Tools.CS;
 
 namespace Shared.Services.Db
 {
