@@ -1,4 +1,6 @@
 using Microsoft.Extensions.DependencyInjection;
+using pE.Services.Dam;
+using Shared.Services.App;
 
 namespace Shared
 {
@@ -20,6 +22,9 @@ namespace Shared
             services.AddScoped<Extensions.Services.Platform.Platform>();
             services.AddScoped<Extensions.Services.Platform.IPlatform>(sp => sp.GetRequiredService<Extensions.Services.Platform.Platform>());
             services.AddScoped<pE.Services.Platform.IPlatformBase>(sp => sp.GetRequiredService<Extensions.Services.Platform.Platform>());
+            // Data access on the SQLite file named by ConnectionStrings:pE.
+            services.AddScoped<IDamBase, DamBase>();
+            services.AddScoped<DrawerService>();
             return services;
         }
     }
