@@ -8,11 +8,11 @@ namespace SignIn
 {
     public static class SignInServices
     {
-        public static IServiceCollection AddSignInStandIn(this IServiceCollection services, string accountsFile)
+        public static IServiceCollection AddSignInStandIn(this IServiceCollection services)
         {
             services.AddAuthorizationCore();
             services.AddCascadingAuthenticationState();
-            services.AddScoped(_ => new SignInStandIn(accountsFile));
+            services.AddScoped<SignInStandIn>();
             services.AddScoped<AuthenticationStateProvider>(sp => sp.GetRequiredService<SignInStandIn>());
             services.AddScoped<ISignInService>(sp => sp.GetRequiredService<SignInStandIn>());
             return services;

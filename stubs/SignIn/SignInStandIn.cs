@@ -1,12 +1,13 @@
 // STAND-IN for the outside sign-in service, which is not part of this project and is not rebuilt
 // here. It keeps accounts (an e-mail and a hashed password, each with a stable id) in a JSON file on
-// this machine, holds the signed-in account of one user circuit, and is the
+// this machine (configuration key SignIn:AccountsFile, default signin-accounts.json), holds the signed-in account of one user circuit, and is the
 // AuthenticationStateProvider that AuthorizeView reads. The pE components reach it only through
 // pE.Services.Authentication.ISignInService.
 using System.Security.Claims;
 using System.Text.Json;
 using Microsoft.AspNetCore.Components.Authorization;
 using Microsoft.AspNetCore.Identity;
+using Microsoft.Extensions.Configuration;
 using pE.Services.Authentication;
 using pE.Services.SqlClient;
 
@@ -27,9 +28,9 @@ namespace SignIn
         private readonly string _accountsFile;
         private Account? _signedIn;
 
-        public SignInStandIn(string accountsFile)
+        public SignInStandIn(IConfiguration configuration)
         {
-            _accountsFile = accountsFile;
+            _accountsFile = configuration["SignIn:AccountsFile"] ?? "signin-accounts.json";
         }
 
         public string? Email => _signedIn?.Email;

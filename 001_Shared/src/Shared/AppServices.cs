@@ -1,6 +1,7 @@
 using Microsoft.Extensions.DependencyInjection;
 using pE.Services.Dam;
 using Shared.Services.App;
+using SignIn;
 
 namespace Shared
 {
@@ -25,6 +26,9 @@ namespace Shared
             // Data access on the SQLite file named by ConnectionStrings:pE.
             services.AddScoped<IDamBase, DamBase>();
             services.AddScoped<DrawerService>();
+            // Sign-in through the stand-in (stubs/SignIn): accounts, AuthenticationStateProvider
+            // and the cascading authentication state.
+            services.AddSignInStandIn();
             return services;
         }
     }

@@ -104,6 +104,7 @@ namespace pE.Services.Dam
                     UserRole = excluded.UserRole, imgJpegThumbnail = excluded.imgJpegThumbnail, LastUpdateUnixTS = excluded.LastUpdateUnixTS
                 """,
             ["SelectByUserRole>>AuthUsersExtend"] = "SELECT * FROM AuthUsersExtend WHERE @UserRole = '' OR UserRole = @UserRole ORDER BY ID",
+            ["SelectByAuthUsers_UnixTS>>AuthUsersExtend"] = "SELECT * FROM AuthUsersExtend WHERE AuthUsers_UnixTS = @AuthUsers_UnixTS ORDER BY ID",
 
             // Cart: one row per unit; a row without a creation time gets the current one.
             ["Save>>Cart"] = $"""
