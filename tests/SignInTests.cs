@@ -157,4 +157,23 @@ public class SignInTests : IDisposable
         await Login(ctx, "eva@example.org", "new-pw");
         Assert.True(appState.IsAuthenticated);
     }
+
+    [Fact]
+    public async Task Media_hands_the_scaled_picture_and_thumbnail_back_as_base64()
+    {
+        using var ctx = NewContext();
+        var module = ctx.JSInterop.SetupModule("./_content/pE/js/media.js");
+        module.Setup<string?[]?>("scaleImage", _ => true).SetResult(new[] { "/9j/image", "/9j/thumb" });
+        string? image = null, thumbnail = null;
+        var cut = ctx.Render<pE.Services.Media.Media>(p => p
+            .Add(x => x.ImageSize, 300).Add(x => x.CropToSquare, true).Add(x => x.ThumbnailSize, 64).Add(x => x.ImageQuality, 65)
+            .Add(x => x.ImageDataUrlChanged, (string v) => image = v)
+            .Add(x => x.ThumbnailDataUrlChanged, (string v) => thumbnail = v));
+
+        await cut.Find("input[type=file]").ChangeAsync(new() { Value = "photo.png" });
+
+        Assert.Equal(new object?[] { 300, true, 64, 65 }, module.VerifyInvoke("scaleImage").Arguments.Skip(1));
+        Assert.Equal("/9j/image", image);
+        Assert.Equal("/9j/thumb", thumbnail);
+    }
 }
