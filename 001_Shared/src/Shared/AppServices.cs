@@ -1,6 +1,7 @@
 using Microsoft.Extensions.DependencyInjection;
 using pE.Services.Dam;
 using Shared.Services.App;
+using Shared.Services.Db;
 
 namespace Shared
 {
@@ -12,8 +13,26 @@ namespace Shared
     {
         public static IServiceCollection AddAppServices(this IServiceCollection services)
         {
-            // Data access on the SQLite file named by ConnectionStrings:pE.
+            // Each pair of interfaces answers with the same instance of the circuit.
+            services.AddScoped<Extensions.Services.AppState.AppState>();
+            services.AddScoped<Extensions.Services.AppState.IAppState>(sp => sp.GetRequiredService<Extensions.Services.AppState.AppState>());
+            services.AddScoped<pE.Services.AppState.IAppStateBase>(sp => sp.GetRequiredService<Extensions.Services.AppState.AppState>());
+            services.AddScoped<Extensions.Services.GlobalState.GlobalState>();
+            services.AddScoped<Extensions.Services.GlobalState.IGlobalState>(sp => sp.GetRequiredService<Extensions.Services.GlobalState.GlobalState>());
+            services.AddScoped<pE.Services.GlobalState.IGlobalStateBase>(sp => sp.GetRequiredService<Extensions.Services.GlobalState.GlobalState>());
+            services.AddScoped<Extensions.Services.Platform.Platform>();
+            services.AddScoped<Extensions.Services.Platform.IPlatform>(sp => sp.GetRequiredService<Extensions.Services.Platform.Platform>());
+            services.AddScoped<pE.Services.Platform.IPlatformBase>(sp => sp.GetRequiredService<Extensions.Services.Platform.Platform>());
+            // Data access on the SQLite file named by ConnectionStrings:pE, and the app's Db services.
             services.AddScoped<IDamBase, DamBase>();
+            services.AddScoped<CategoryService>();
+            services.AddScoped<LocationService>();
+            services.AddScoped<ArticleService>();
+            services.AddScoped<ArticleCategoryService>();
+            services.AddScoped<ArticleLocationService>();
+            services.AddScoped<AuthUsersExtendService>();
+            services.AddScoped<CartService>();
+            services.AddScoped<OrdersService>();
             services.AddScoped<DrawerService>();
             return services;
         }
