@@ -1,6 +1,7 @@
 using Microsoft.Extensions.DependencyInjection;
 using pE.Services.Dam;
 using Shared.Services.App;
+using Shared.Services.Db;
 using SignIn;
 
 namespace Shared
@@ -23,8 +24,16 @@ namespace Shared
             services.AddScoped<Extensions.Services.Platform.Platform>();
             services.AddScoped<Extensions.Services.Platform.IPlatform>(sp => sp.GetRequiredService<Extensions.Services.Platform.Platform>());
             services.AddScoped<pE.Services.Platform.IPlatformBase>(sp => sp.GetRequiredService<Extensions.Services.Platform.Platform>());
-            // Data access on the SQLite file named by ConnectionStrings:pE.
+            // Data access on the SQLite file named by ConnectionStrings:pE, and the app's Db services.
             services.AddScoped<IDamBase, DamBase>();
+            services.AddScoped<CategoryService>();
+            services.AddScoped<LocationService>();
+            services.AddScoped<ArticleService>();
+            services.AddScoped<ArticleCategoryService>();
+            services.AddScoped<ArticleLocationService>();
+            services.AddScoped<AuthUsersExtendService>();
+            services.AddScoped<CartService>();
+            services.AddScoped<OrdersService>();
             services.AddScoped<DrawerService>();
             // Sign-in through the stand-in (stubs/SignIn): accounts, AuthenticationStateProvider
             // and the cascading authentication state.
