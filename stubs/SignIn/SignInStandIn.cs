@@ -28,9 +28,11 @@ namespace SignIn
         private readonly string _accountsFile;
         private Account? _signedIn;
 
-        public SignInStandIn(IConfiguration configuration)
+        // Without a configuration (a host that registers none) the default file is used: the
+        // cascading authentication state asks for this provider on every render.
+        public SignInStandIn(IConfiguration? configuration = null)
         {
-            _accountsFile = configuration["SignIn:AccountsFile"] ?? "signin-accounts.json";
+            _accountsFile = configuration?["SignIn:AccountsFile"] ?? "signin-accounts.json";
         }
 
         public string? Email => _signedIn?.Email;
