@@ -1,8 +1,8 @@
 // STAND-IN for the outside sign-in service, which is not part of this project and is not rebuilt
 // here. It keeps accounts (an e-mail and a hashed password, each with a stable id) in a JSON file on
-// this machine (configuration key SignIn:AccountsFile, default signin-accounts.json), holds the signed-in account of one user circuit, and is the
-// AuthenticationStateProvider that AuthorizeView reads. The pE components reach it only through
-// pE.Services.Authentication.ISignInService.
+// this machine (configuration key SignIn:AccountsFile, default signin-accounts.json), holds the
+// signed-in account of one user circuit, and is the AuthenticationStateProvider that AuthorizeView
+// reads. The pE components reach it only through pE.Services.Authentication.ISignInService.
 using System.Security.Claims;
 using System.Text.Json;
 using Microsoft.AspNetCore.Components.Authorization;
