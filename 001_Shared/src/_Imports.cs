@@ -13,7 +13,6 @@ global using Microsoft.AspNetCore.Components.Web.Virtualization;
 global using Microsoft.Extensions.DependencyInjection;
 global using Microsoft.Extensions.Validation;
 global using Microsoft.JSInterop;
-global using nortetix.UI.Interfaces;
 global using pE.Pages;
 global using pE.Services.AppInitializer;
 
@@ -22,7 +21,6 @@ global using pE.Services.GlobalState;
 global using Shared;
 global using Shared.Classes.Shared.Models.FormModels;
 
-global using static nortetix.UI.P11FilterOptions;
 
 global using static pE.Pages.JSlogger;
 

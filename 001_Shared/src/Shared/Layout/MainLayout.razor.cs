@@ -843,7 +843,7 @@ namespace Shared.Layout
                         _appState.T("Press back again to exit the app."),
                         _appState.T("Exit"),
                         5000,
-                        wrapInDiv: true,
+                        isDismissible: true,
                         ToastPosition.BottomEnd);
                 }
             }

@@ -1,7 +1,5 @@
 using Microsoft.AspNetCore.Components;
 using pE.Services.AppState;
-using pE.Services.ApiClient;
-using pE.Services.App;
 using pE.Services.SqlClient;
 using pE.DbApp.Models;
 
