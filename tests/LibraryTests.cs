@@ -1,4 +1,5 @@
 using System.Linq.Expressions;
+using System.Text.Json;
 using Bunit;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Rendering;
@@ -93,5 +94,17 @@ public class LibraryTests : BunitContext
         cut.FindAll("button").Single(b => b.TextContent == "Ok").Click();
 
         Assert.Equal("Table 7", await result.WaitAsync(TimeSpan.FromSeconds(5)));
+    }
+
+    [Fact]
+    public void Chart_options_set_by_dotted_paths_serialize_as_nested_json()
+    {
+        var config = P11ChartService.CreateQuickHorizontalBar("Sold", ["Soup"], [3], "#ffc107");
+        config.SetOption("scales.x.ticks.color", "#adb5bd");
+        config.SetOption("scales.x.ticks.font.size", 13);
+        config.SetOption("animation.easing", P11ChartAnimationEasing.EaseInOutQuad);
+
+        Assert.Equal("{\"indexAxis\":\"y\",\"scales\":{\"x\":{\"ticks\":{\"color\":\"#adb5bd\",\"font\":{\"size\":13}}}},\"animation\":{\"easing\":\"easeInOutQuad\"}}",
+            JsonSerializer.Serialize(config.Options));
     }
 }
