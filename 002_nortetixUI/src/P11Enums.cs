@@ -296,13 +296,13 @@ namespace nortetix.UI
 
     public enum P11CarouselType
     {
+        Independent,
         Slider,
         Gallery,
         Carousel,
         Category,
         Selection,
-        Hero,
-        Independent
+        Hero
     }
 
     public enum P11ChartAlign
