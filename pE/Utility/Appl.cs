@@ -3,7 +3,7 @@ namespace pE.Utility
     public static class Appl
     {
         /// <summary>
-        /// The application's one name, from the configuration key "ApplicationName" (read by
+        /// The application's one name, from the configuration key "Appl:ApplicationName" (read by
         /// GlobalStateBase.EnsureInitializedAsync at start). It ends every platform storage key.
         /// </summary>
         public static string ApplicationName { get; set; } = string.Empty;

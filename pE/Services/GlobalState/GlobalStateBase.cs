@@ -24,15 +24,16 @@ namespace pE.Services.GlobalState
         public LocalStorageKeys LocalStorage { get; } = new LocalStorageKeys();
 
         /// <summary>
-        /// Takes the application's name from the configuration key "ApplicationName" (kept when the
-        /// key is absent). Later calls do nothing.
+        /// Takes the application's name from the configuration key "Appl:ApplicationName" (kept when the
+        /// key is absent); a plain "ApplicationName" would be the web host's own applicationName,
+        /// the program's assembly name. Later calls do nothing.
         /// </summary>
         public Task EnsureInitializedAsync()
         {
             if (!_initialized)
             {
                 _initialized = true;
-                Appl.ApplicationName = _serviceProvider.GetService<IConfiguration>()?["ApplicationName"] ?? Appl.ApplicationName;
+                Appl.ApplicationName = _serviceProvider.GetService<IConfiguration>()?["Appl:ApplicationName"] ?? Appl.ApplicationName;
             }
             return Task.CompletedTask;
         }
