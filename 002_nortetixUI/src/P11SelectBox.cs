@@ -1,6 +1,5 @@
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Rendering;
-using Microsoft.AspNetCore.Components.Web;
 
 namespace nortetix.UI;
 
@@ -70,20 +69,6 @@ public class P11SelectBox : ComponentBase
         builder.AddContent(22, Description);
         builder.CloseElement();
 
-        builder.OpenElement(23, "div");
-        builder.AddAttribute(24, "class", CssClassButtons);
-        builder.OpenElement(25, "button");
-        builder.AddAttribute(26, "type", "button");
-        builder.AddAttribute(27, "class", "btn btn-primary");
-        builder.AddAttribute(28, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, () => OnResult?.Invoke(_selected)));
-        builder.AddContent(29, TextOk);
-        builder.CloseElement();
-        builder.OpenElement(30, "button");
-        builder.AddAttribute(31, "type", "button");
-        builder.AddAttribute(32, "class", "btn btn-secondary");
-        builder.AddAttribute(33, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, () => OnResult?.Invoke(null)));
-        builder.AddContent(34, TextCancel);
-        builder.CloseElement();
-        builder.CloseElement();
+        Components.P11DialogButtons.Render(builder, 23, this, CssClassButtons, TextOk, () => OnResult?.Invoke(_selected), TextCancel, () => OnResult?.Invoke(null));
     }
 }

@@ -1,6 +1,5 @@
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Rendering;
-using Microsoft.AspNetCore.Components.Web;
 
 namespace nortetix.UI;
 
@@ -66,20 +65,6 @@ public class P11SelectmultiBox : ComponentBase
         builder.AddContent(20, Description);
         builder.CloseElement();
 
-        builder.OpenElement(21, "div");
-        builder.AddAttribute(22, "class", CssClassButtons);
-        builder.OpenElement(23, "button");
-        builder.AddAttribute(24, "type", "button");
-        builder.AddAttribute(25, "class", "btn btn-primary");
-        builder.AddAttribute(26, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, () => OnResult?.Invoke(_selected)));
-        builder.AddContent(27, TextOk);
-        builder.CloseElement();
-        builder.OpenElement(28, "button");
-        builder.AddAttribute(29, "type", "button");
-        builder.AddAttribute(30, "class", "btn btn-secondary");
-        builder.AddAttribute(31, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, () => OnResult?.Invoke(null)));
-        builder.AddContent(32, TextCancel);
-        builder.CloseElement();
-        builder.CloseElement();
+        Components.P11DialogButtons.Render(builder, 21, this, CssClassButtons, TextOk, () => OnResult?.Invoke(_selected), TextCancel, () => OnResult?.Invoke(null));
     }
 }

@@ -1,6 +1,5 @@
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Rendering;
-using Microsoft.AspNetCore.Components.Web;
 
 namespace nortetix.UI.Components;
 
@@ -61,21 +60,7 @@ public class P11InputBox : ComponentBase
         builder.AddContent(14, Description);
         builder.CloseElement();
 
-        builder.OpenElement(15, "div");
-        builder.AddAttribute(16, "class", CssClassButtons);
-        builder.OpenElement(17, "button");
-        builder.AddAttribute(18, "type", "button");
-        builder.AddAttribute(19, "class", "btn btn-primary");
-        builder.AddAttribute(20, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, () => OnResult?.Invoke(_value)));
-        builder.AddContent(21, TextOk);
-        builder.CloseElement();
-        builder.OpenElement(22, "button");
-        builder.AddAttribute(23, "type", "button");
-        builder.AddAttribute(24, "class", "btn btn-secondary");
-        builder.AddAttribute(25, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, () => OnResult?.Invoke(null)));
-        builder.AddContent(26, TextCancel);
-        builder.CloseElement();
-        builder.CloseElement();
+        P11DialogButtons.Render(builder, 15, this, CssClassButtons, TextOk, () => OnResult?.Invoke(_value), TextCancel, () => OnResult?.Invoke(null));
     }
 
     private void RenderInput(RenderTreeBuilder builder)
