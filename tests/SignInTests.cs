@@ -17,19 +17,7 @@ public class SignInTests : IDisposable
 
     public void Dispose() => Directory.Delete(_dir, true);
 
-    private BunitContext NewContext()
-    {
-        var ctx = new BunitContext();
-        ctx.JSInterop.Mode = JSRuntimeMode.Loose;
-        ctx.Services.AddSingleton<IConfiguration>(new ConfigurationBuilder().AddInMemoryCollection(new Dictionary<string, string?>
-        {
-            ["ConnectionStrings:pE"] = "Data Source=" + Path.Combine(_dir, "pE.db"),
-            ["SignIn:AccountsFile"] = Path.Combine(_dir, "accounts.json"),
-        }).Build());
-        ctx.Services.AddAppServices();
-        ctx.Services.AddScoped<IEventStateService, EventStateService>();
-        return ctx;
-    }
+    private BunitContext NewContext() => TestApp.NewContext(_dir);
 
     /// <summary>Fills one section of the login dialog and presses its button; returns the dialog.</summary>
     private static async Task<IRenderedComponent<AuthenticationLogin>> Login(BunitContext ctx, string email, string password, bool register = false, Action? closed = null)
