@@ -5,7 +5,6 @@ using System.Threading.Tasks;
 using Microsoft.AspNetCore.Components;
 using Microsoft.JSInterop;
 using static nortetix.UI.Size;
-using static Shared.Services.Onboard.OnboardStateService;
 using pE.DbApp.Models;
 using static nortetix.UI.ButtonVariant;
 using nortetix.UI;
