@@ -1,4 +1,7 @@
+using System.Diagnostics;
 using System.Linq.Expressions;
+using System.Runtime.CompilerServices;
+using System.Text.RegularExpressions;
 using System.Text.Json;
 using Bunit;
 using Microsoft.AspNetCore.Components;
@@ -107,4 +110,28 @@ public class LibraryTests : BunitContext
         Assert.Equal("{\"indexAxis\":\"y\",\"scales\":{\"x\":{\"ticks\":{\"color\":\"#adb5bd\",\"font\":{\"size\":13}}}},\"animation\":{\"easing\":\"easeInOutQuad\"}}",
             JsonSerializer.Serialize(config.Options));
     }
+
+    [Fact]
+    public void Script_defines_every_p11Js_function_the_components_call()
+    {
+        string root = Path.GetDirectoryName(Path.GetDirectoryName(SourceFile()))!;
+        var names = Directory.GetFiles(Path.Combine(root, "002_nortetixUI", "src"), "*.cs", SearchOption.AllDirectories)
+            .SelectMany(f => Regex.Matches(File.ReadAllText(f), @"Invoke\w*(?:<[^>]*>)?\(\s*""(p11Js\.[\w.]+)""").Select(m => m.Groups[1].Value))
+            .Distinct().ToList();
+        Assert.True(names.Count > 30);
+
+        // Node loads the script with a bare window and document and prints each name that is no function.
+        var node = new ProcessStartInfo("node") { RedirectStandardOutput = true, RedirectStandardError = true };
+        node.ArgumentList.Add("-e");
+        node.ArgumentList.Add("global.window = global; global.document = { addEventListener() {} };"
+            + $"require({JsonSerializer.Serialize(Path.Combine(root, "002_nortetixUI", "wwwroot", "js", "nortetix.js"))});"
+            + $"for (const n of {JsonSerializer.Serialize(names)}) if (typeof n.split('.').reduce((o, k) => o && o[k], window) !== 'function') console.log(n);");
+        using var process = Process.Start(node)!;
+        string missing = process.StandardOutput.ReadToEnd() + process.StandardError.ReadToEnd();
+        process.WaitForExit();
+
+        Assert.Equal("", missing.Trim());
+    }
+
+    private static string SourceFile([CallerFilePath] string path = "") => path;
 }
