@@ -1,4 +1,5 @@
 using Bunit;
+using Microsoft.AspNetCore.Authorization;
 using Microsoft.Extensions.Configuration;
 using Microsoft.Extensions.DependencyInjection;
 using nortetix.UI.Services;
@@ -20,6 +21,8 @@ public static class TestApp
             ["SignIn:AccountsFile"] = Path.Combine(dir, "accounts.json"),
         }).Build());
         ctx.Services.AddAppServices();
+        // bunit's placeholder comes first and wins over the app's TryAdd; pages with AuthorizeView need the real one.
+        ctx.Services.AddTransient<IAuthorizationService, DefaultAuthorizationService>();
         ctx.Services.AddScoped<IEventStateService, EventStateService>();
         ctx.Services.AddScoped<IToastService, ToastService>();
         ctx.Services.AddScoped<IMessageBoxService, MessageBoxService>();

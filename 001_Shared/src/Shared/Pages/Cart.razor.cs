@@ -355,6 +355,8 @@ public class Cart : ComponentBase
         // The click hands SendOrder to the EventCallback, which awaits it and re-renders once it
         // completes.
         builder.AddAttribute(143, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, SendOrder));
+        // As the drawer's Cart button: an empty cart, reached through the menu, cannot be ordered.
+        builder.AddAttribute(145, "disabled", !_drawerService.GetGroupedItems().Any());
         builder.AddContent(144, _appState.T("Order"));
         builder.CloseElement();
         builder.CloseElement();

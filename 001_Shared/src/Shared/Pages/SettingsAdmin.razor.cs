@@ -17,7 +17,7 @@ namespace Shared.Pages;
 public partial class SettingsAdmin: ComponentBase
 {
     [Inject]
-    private ArticleService _articleService { get; set; } = default!;
+    protected ArticleService _articleService { get; set; } = default!;
 
     [Inject]
     private CategoryService _categoryService { get; set; } = default!;
@@ -38,7 +38,7 @@ public partial class SettingsAdmin: ComponentBase
     private IToastService _toastService { get; set; } = default!;
 
     [Inject]
-    private IMessageBoxService MessageBoxService { get; set; } = default!;
+    protected IMessageBoxService MessageBoxService { get; set; } = default!;
 
     [Inject]
     private pE.Services.Dam.IDamBase _dam { get; set; } = default!;

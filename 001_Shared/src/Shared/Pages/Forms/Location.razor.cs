@@ -16,7 +16,6 @@ using pE.Services.Media;
 using pE.Services.Platform;
 using pE.Services.SqlClient;
 using pE.Utility;
-using Shared.Dto;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Forms;
 using Microsoft.AspNetCore.Components.Rendering;
@@ -618,18 +617,16 @@ namespace Shared.Pages.Forms
                 {
                     var messageBoxResult = await MessageBoxService.ShowYesNoAsync(_appState.T("Saving location"), _appState.T("Do you want to save the location?"),
                         purpose: DialogPurpose.Info,
-                        yesText: _appState.T("Yes"),
-                        noText: _appState.T("No")
+                        yestext: _appState.T("Yes"),
+                        notext: _appState.T("No")
                     );
                     switch (messageBoxResult)
                     {
                         case MessageBoxResult.Yes:
-                            break;
-                        case MessageBoxResult.No:
-                            break;
                         case MessageBoxResult.Ok:
                             await _platform.SetAsync("location__" + Appl.ApplicationName, _item.UnixTS);
                             break;
+                        case MessageBoxResult.No:
                         case MessageBoxResult.Cancel:
                             await _platform.SetAsync("location__" + Appl.ApplicationName, string.Empty);
                             break;
