@@ -352,7 +352,7 @@ public partial class SettingsAdmin: ComponentBase
                             {
                                 var item_ArticleLocation = new ArticleLocationModel();
                             
-                                item_ArticleLocation.Article_UnixTS = item.Article_UnixTS;
+                                item_ArticleLocation.Article_UnixTS = itemclone.UnixTS;
                                 item_ArticleLocation.Location_UnixTS = item.Location_UnixTS;
                                 item_ArticleLocation.Price = item.Price;
                                 item_ArticleLocation.ArticleStatus = item.ArticleStatus;
