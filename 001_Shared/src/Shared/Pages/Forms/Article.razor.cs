@@ -245,6 +245,7 @@ public class Article : SettingsAdmin
             {
                 content.OpenComponent<nortetix.UI.P11Checkbox<bool>>(78);
                 content.AddComponentParameter(79, "Label", category.DisplayName);
+                content.AddComponentParameter(114, "CssClass", "text-light");
                 content.AddComponentParameter(80, "Value", category.Int__SelectedCategory);
                 content.AddComponentParameter(81, "ValueChanged", EventCallback.Factory.Create<bool>(this, value => category.Int__SelectedCategory = value));
                 content.CloseComponent();
@@ -270,6 +271,7 @@ public class Article : SettingsAdmin
                 content.AddAttribute(93, "class", "col-4");
                 content.OpenComponent<nortetix.UI.P11Checkbox<bool>>(94);
                 content.AddComponentParameter(95, "Label", location.DisplayName);
+                content.AddComponentParameter(115, "CssClass", "text-light");
                 content.AddComponentParameter(96, "Value", location.Int__SelectedLocation);
                 content.AddComponentParameter(97, "ValueChanged", EventCallback.Factory.Create<bool>(this, value => location.Int__SelectedLocation = value));
                 content.CloseComponent();
