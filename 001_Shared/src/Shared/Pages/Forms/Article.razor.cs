@@ -7,8 +7,9 @@ namespace Shared.Pages.Forms;
 
 /// <summary>
 /// In user mode the articles of one category at the selected location, each with a button that
-/// puts it in the cart. In admin mode every article, each opening the article dialog. The dialog's
-/// fields, reads, save and delete are the ones of SettingsAdmin, which this form derives from.
+/// puts it in the cart. In admin mode every article (in a category's accordion that category's),
+/// each opening the article dialog. The dialog's fields, reads, save and delete are the ones of
+/// SettingsAdmin, which this form derives from.
 /// </summary>
 public class Article : SettingsAdmin
 {
