@@ -1,12 +1,14 @@
 using Bunit;
+using Microsoft.AspNetCore.Authorization;
 using Microsoft.Extensions.Configuration;
 using Microsoft.Extensions.DependencyInjection;
-using nortetix.UI.Services;
+using Microsoft.Extensions.DependencyInjection.Extensions;
 using Shared;
 
 /// <summary>
-/// A bunit context with the app's registrations, on a database and an accounts file in the
-/// directory of one test; a second context on the same directory is the next visit.
+/// A bunit context with the program's registrations (AddAppServices, AddNortetixServices), on a
+/// database and an accounts file in the directory of one test; a second context on the same
+/// directory is the next visit.
 /// </summary>
 public static class TestApp
 {
@@ -19,12 +21,10 @@ public static class TestApp
             ["ConnectionStrings:pE"] = "Data Source=" + Path.Combine(dir, "pE.db"),
             ["SignIn:AccountsFile"] = Path.Combine(dir, "accounts.json"),
         }).Build());
+        // bunit's placeholder would stand before the real service that AddAuthorizationCore adds.
+        ctx.Services.RemoveAll<IAuthorizationService>();
         ctx.Services.AddAppServices();
-        ctx.Services.AddScoped<IEventStateService, EventStateService>();
-        ctx.Services.AddScoped<IToastService, ToastService>();
-        ctx.Services.AddScoped<IMessageBoxService, MessageBoxService>();
-        ctx.Services.AddScoped<IMsgBoxService, MsgBoxService>();
-        ctx.Services.AddScoped<IThemeService, ThemeService>();
+        ctx.Services.AddNortetixServices();
         return ctx;
     }
 }

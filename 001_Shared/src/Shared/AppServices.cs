@@ -1,4 +1,5 @@
 using Microsoft.Extensions.DependencyInjection;
+using nortetix.UI.Services;
 using pE.Services.Dam;
 using Shared.Services.App;
 using Shared.Services.Db;
@@ -38,6 +39,19 @@ namespace Shared
             // Sign-in through the stand-in (stubs/SignIn): accounts, AuthenticationStateProvider
             // and the cascading authentication state.
             services.AddSignInStandIn();
+            return services;
+        }
+
+        /// <summary>
+        /// The nortetix.UI services the components inject, scoped like the app's own.
+        /// </summary>
+        public static IServiceCollection AddNortetixServices(this IServiceCollection services)
+        {
+            services.AddScoped<IEventStateService, EventStateService>();
+            services.AddScoped<IToastService, ToastService>();
+            services.AddScoped<IMessageBoxService, MessageBoxService>();
+            services.AddScoped<IMsgBoxService, MsgBoxService>();
+            services.AddScoped<IThemeService, ThemeService>();
             return services;
         }
     }

@@ -1,7 +1,22 @@
 using System;
+using Microsoft.AspNetCore.Components;
+using pE.Services.AppState;
 
 namespace Shared.Pages
 {
+    /// <summary>
+    /// The root page at "/" and "/landing": the application's name and the way on to /userhome.
+    /// While it is shown the app state counts it as the root page (MainLayout's back logic).
+    /// </summary>
+    public partial class Landing : ComponentBase, IDisposable
+    {
+        [Inject] private IAppStateBase _appState { get; set; }
+
+        protected override void OnInitialized() => _appState.UpdateIsRootPageLoaded(true);
+
+        public void Dispose() => _appState.UpdateIsRootPageLoaded(false);
+    }
+
     public class LandingModel
     {
         /// <summary>
