@@ -1,6 +1,8 @@
 using Bunit;
 using Microsoft.Extensions.DependencyInjection;
+using Microsoft.JSInterop;
 using pE.Services.AppState;
+using pE.Utility;
 using Shared;
 using Shared.Layout;
 using Shared.Pages;
@@ -23,5 +25,22 @@ public class ProgramTests : IDisposable
         cut.WaitForAssertion(() => Assert.Contains("/userhome", cut.FindComponent<Landing>().Find("h1 + a").GetAttribute("href")));
         cut.FindComponent<MainLayout>();
         Assert.True(appState.IsRootPageLoaded);
+    }
+
+    [Fact]
+    public void A_storage_error_while_Startup_runs_shows_a_message_box_whose_Ok_goes_on_to_the_landing_page()
+    {
+        using var ctx = TestApp.NewContext(_dir);
+        ctx.JSInterop.Setup<string?>("localStorage.getItem", i => (string)i.Arguments[0]! == "location__" + Appl.ApplicationName)
+            .SetException(new JSException("storage blocked"));
+        var appState = ctx.Services.GetRequiredService<IAppStateBase>();
+
+        var cut = ctx.Render<Routes>();
+        cut.WaitForAssertion(() => Assert.Contains("storage blocked", cut.Find(".modal-body").TextContent));
+        Assert.Equal(APP_LOADING_STATUS.APP_READY_STARTUP, appState.AppLoadingStatus);
+
+        cut.FindAll("button").Single(b => b.TextContent == "Ok").Click();
+        cut.WaitForAssertion(() => cut.FindComponent<Landing>());
+        Assert.Equal(APP_LOADING_STATUS.APP_READY, appState.AppLoadingStatus);
     }
 }

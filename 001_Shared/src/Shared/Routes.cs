@@ -75,7 +75,8 @@ namespace Shared
                 };
 
                 // Sequence numbers stay hard-coded so the renderer can match frames between
-                // renders. Theme, toast and message box exist only in the ready state.
+                // renders. Theme and toast exist only in the ready state, the message box also
+                // while Startup runs.
                 builder.OpenComponent<Router>(0);
                 builder.AddComponentParameter(1, "AppAssembly", typeof(Layout.MainLayout).Assembly);
                 builder.AddAttribute(2, "Found", found);
@@ -124,18 +125,21 @@ namespace Shared
             {
                 builder.OpenComponent<Pages.Startup>(30);
                 builder.CloseComponent();
+                // Startup awaits its error box, which needs a host to ever close.
+                builder.OpenComponent<P11MessageBox>(31);
+                builder.CloseComponent();
             }
             else
             {
                 // Any other status, including an unrecognised one, falls back to AppStartup with
                 // this assembly.
-                builder.OpenComponent<AppStartup>(31);
-                builder.AddComponentParameter(32, "Assembly", typeof(Routes).Assembly);
+                builder.OpenComponent<AppStartup>(32);
+                builder.AddComponentParameter(33, "Assembly", typeof(Routes).Assembly);
                 builder.CloseComponent();
             }
 
             // Placed outside every branch, so the logger is rendered at every loading stage.
-            builder.OpenComponent<JSlogger>(33);
+            builder.OpenComponent<JSlogger>(34);
             builder.CloseComponent();
         }
     }
