@@ -441,7 +441,7 @@ public class P11FontSize : ComponentBase
         });
         ThemeService.SetScopedVariables(".toast", new Dictionary<string, string>
         {
-            { "bs-toast-font-size", ConvertRemToString(fontsize._0_875_rem) + $"rem !important"},
+            { "--bs-toast-font-size", ConvertRemToString(fontsize._0_875_rem) + $"rem !important"},
         });
         ThemeService.SetScopedVariables(".progress", new Dictionary<string, string>
         {

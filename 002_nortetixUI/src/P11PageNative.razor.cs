@@ -54,6 +54,7 @@ public partial class P11PageNative : ComponentBase, IAsyncDisposable
         // The handler is removed in DisposeAsync. Any handler added here must be removed there
         // too, or the service keeps this page alive.
         EventStateService.OnJsReady += HandleJsReady;
+        EventStateService.OnCloseRequested += HandleCloseRequest;
         if (_id != System.Guid.Empty) EventStateService.LogDebug("PageNative", "Initialized Page with Fixed ID: {0}", _id);
     }
 
