@@ -20,7 +20,7 @@ public class SignInTests : IDisposable
     private BunitContext NewContext() => TestApp.NewContext(_dir);
 
     /// <summary>Fills one section of the login dialog and presses its button; returns the dialog.</summary>
-    private static async Task<IRenderedComponent<AuthenticationLogin>> Login(BunitContext ctx, string email, string password, bool register = false, Action? closed = null)
+    internal static async Task<IRenderedComponent<AuthenticationLogin>> Login(BunitContext ctx, string email, string password, bool register = false, Action? closed = null)
     {
         var cut = ctx.Render<AuthenticationLogin>(p => p
             .Add(x => x.Visible, true)

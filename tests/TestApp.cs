@@ -1,6 +1,8 @@
 using Bunit;
+using Microsoft.AspNetCore.Authorization;
 using Microsoft.Extensions.Configuration;
 using Microsoft.Extensions.DependencyInjection;
+using Microsoft.Extensions.DependencyInjection.Extensions;
 using nortetix.UI.Services;
 using Shared;
 
@@ -19,6 +21,8 @@ public static class TestApp
             ["ConnectionStrings:pE"] = "Data Source=" + Path.Combine(dir, "pE.db"),
             ["SignIn:AccountsFile"] = Path.Combine(dir, "accounts.json"),
         }).Build());
+        // bunit's stand-in authorization service gives way to the one AddAppServices registers.
+        ctx.Services.RemoveAll<IAuthorizationService>();
         ctx.Services.AddAppServices();
         ctx.Services.AddScoped<IEventStateService, EventStateService>();
         ctx.Services.AddScoped<IToastService, ToastService>();

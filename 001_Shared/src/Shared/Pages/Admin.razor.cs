@@ -16,7 +16,6 @@ using pE.Services.SqlClient;
 using pE.DbApp.Models;
 using pE;
 using Extensions.Services.AppState;
-using Extensions.Services.ConfigurationService;
 using Shared.Services.Db;
 using nortetix.UI.Models;
 using nortetix.UI.Services;
