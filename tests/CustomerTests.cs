@@ -36,13 +36,14 @@ public class CustomerTests : IDisposable
         return centre;
     }
 
-    // Clicks the location card and answers the save question; returns the message box host.
+    // Clicks the location card and answers the save question; returns the message box host. Its
+    // buttons are found and clicked in one turn of the renderer, as the box renders again once shown.
     private static async Task<IRenderedComponent<P11MessageBox>> PickCentre<T>(BunitContext ctx, IRenderedComponent<T> page, string answer) where T : Microsoft.AspNetCore.Components.IComponent
     {
         var box = ctx.Render<P11MessageBox>();
         var pick = page.WaitForElement("button[aria-label=Location]").ClickAsync(new());
         box.WaitForElement("button");
-        await box.FindAll("button").Single(b => b.TextContent == answer).ClickAsync(new());
+        await box.InvokeAsync(() => box.FindAll("button").Single(b => b.TextContent == answer).Click());
         await pick;
         return box;
     }
@@ -63,7 +64,7 @@ public class CustomerTests : IDisposable
         var cart = ctx.Render<Cart>();
         var order = cart.FindAll("button").Single(b => b.TextContent == "Order").ClickAsync(new());
         box.WaitForAssertion(() => Assert.Contains("Order has been sent", box.Markup));
-        await box.FindAll("button").Single(b => b.TextContent == "Ok").ClickAsync(new());
+        await box.InvokeAsync(() => box.FindAll("button").Single(b => b.TextContent == "Ok").Click());
         await order;
 
         var rows = (await ctx.Services.GetRequiredService<OrdersService>().SelectByLocation_UnixTS()).out_list!;
