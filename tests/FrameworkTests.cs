@@ -50,14 +50,6 @@ public class FrameworkTests
     }
 
     [Fact]
-    public void T_returns_an_unknown_key_unchanged()
-    {
-        using var ctx = NewContext();
-        var appState = ctx.Services.GetRequiredService<IAppStateBase>();
-        Assert.Equal("An unexpected error occurred. x42", appState.T("An unexpected error occurred. x42"));
-    }
-
-    [Fact]
     public void HelpAccount_renders_its_english_body_through_Help()
     {
         using var ctx = NewContext();

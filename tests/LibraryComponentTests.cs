@@ -408,4 +408,19 @@ public class LibraryComponentTests : BunitContext
         Assert.Equal("Pizza", cut.Find(".nortetix-slide.nortetix-active").TextContent.Trim());
         Assert.Equal("true", cut.Find("[aria-label='Go to slide 2']").GetAttribute("aria-current"));
     }
+
+    [Fact]
+    public async Task Carousel_alt_without_AutoCycle_stays_on_the_slide_an_indicator_chose()
+    {
+        var cut = Render<P11Carousel_alt<string>>(ps => ps
+            .Add(p => p.Items, new[] { "Soup", "Pizza", "Cake" })
+            .Add(p => p.AutoCycle, false)
+            .Add(p => p.Interval, 20)
+            .Add(p => p.BackgroundTemplate, s => $"<p>{s}</p>"));
+
+        cut.Find("[aria-label='Go to slide 2']").Click();
+        await Task.Delay(200);
+
+        Assert.Equal("Pizza", cut.Find(".nortetix-slide.nortetix-active").TextContent.Trim());
+    }
 }

@@ -3,10 +3,11 @@ using Microsoft.AspNetCore.Components;
 namespace nortetix.UI;
 
 /// <summary>
-/// The slide unit that P11Carousel_alt drives: it shows one item at a time, cycles on its own
-/// timer while AutoCycle is set, and reports every new position through OnIndexChanged.
+/// The slide unit that P11Carousel_alt drives: P11CarouselItem with P11Carousel_alt's parameters
+/// mapped onto it, so the slides and their timer stand in one place. It cycles without the random
+/// delay and reports every new position through OnIndexChanged.
 /// </summary>
-public partial class P11CarouselItem_alt<TItem> : ComponentBase, IDisposable
+public partial class P11CarouselItem_alt<TItem> : ComponentBase
 {
     [Parameter] public IEnumerable<TItem>? Items { get; set; }
     [Parameter] public RenderFragment<TItem>? Template { get; set; }
@@ -23,62 +24,26 @@ public partial class P11CarouselItem_alt<TItem> : ComponentBase, IDisposable
     [Parameter] public bool AutoCycle { get; set; } = true;
     [Parameter] public EventCallback<int> OnIndexChanged { get; set; }
 
-    private int _currentIndex = 0;
-    /// <summary>
-    /// -1 matches no slide, so no slide gets the exiting class before the first change.
-    /// </summary>
-    private int _lastIndex = -1;
-    private System.Timers.Timer? _timer;
+    private P11CarouselItem<Entry>? _unit;
+    private List<Entry> _entries = new();
 
-    private int Count => Items?.Count() ?? 0;
+    protected override void OnParametersSet() => _entries = Items?.Select(item => new Entry(item)).ToList() ?? new();
 
-    protected override void OnParametersSet()
-    {
-        // Clamps a stale index after Items shrinks.
-        if (_currentIndex >= Count) _currentIndex = 0;
+    public Task Next() => _unit?.Next() ?? Task.CompletedTask;
 
-        if (AutoCycle && Count > 1 && Interval > 0)
-        {
-            if (_timer == null)
-            {
-                _timer = new System.Timers.Timer(Interval) { AutoReset = true };
-                _timer.Elapsed += (_, _) => InvokeAsync(Next);
-            }
-            // Start on a running timer changes nothing, so a re-render does not shorten the wait.
-            _timer.Start();
-        }
-        else
-        {
-            _timer?.Stop();
-        }
-    }
+    public Task Previous() => _unit?.Previous() ?? Task.CompletedTask;
 
-    public Task Next() => Count == 0 ? Task.CompletedTask : MoveTo((_currentIndex + 1) % Count);
-
-    public Task Previous() => Count == 0 ? Task.CompletedTask : MoveTo((_currentIndex - 1 + Count) % Count);
+    public Task GoTo(int index) => _unit?.GoTo(index) ?? Task.CompletedTask;
 
     /// <summary>
-    /// Out-of-range indexes are ignored.
+    /// P11CarouselItem takes only IP11CarouselEntity items. A class, not a record, so equal items
+    /// stay separate slides; the empty AriaLabel gives P11CarouselItem's "Item n of m".
     /// </summary>
-    public Task GoTo(int index) => index < 0 || index >= Count ? Task.CompletedTask : MoveTo(index);
-
-    private async Task MoveTo(int index)
+    private class Entry(TItem item) : IP11CarouselEntity
     {
-        _lastIndex = _currentIndex;
-        _currentIndex = index;
-        // Restarting gives a full interval after every change, manual or timed.
-        if (_timer?.Enabled == true)
-        {
-            _timer.Stop();
-            _timer.Start();
-        }
-        await OnIndexChanged.InvokeAsync(_currentIndex);
-        StateHasChanged();
-    }
-
-    public void Dispose()
-    {
-        _timer?.Stop();
-        _timer?.Dispose();
+        public TItem Item => item;
+        public string AriaLabel => "";
+        public string Category => "";
+        public string MediaUrl => "";
     }
 }

@@ -27,6 +27,14 @@ namespace nortetix.UI
 
         [Parameter] public string? Class { get; set; }
         [Parameter] public P11AnimationType Animation { get; set; }
+        /// <summary>
+        /// Milliseconds a slide change takes; unset keeps the animation's own.
+        /// </summary>
+        [Parameter] public int? TransitionDuration { get; set; }
+        /// <summary>
+        /// Told every new position, as the parent is.
+        /// </summary>
+        [Parameter] public EventCallback<int> OnIndexChanged { get; set; }
 
         [Parameter] public int StartIndex { get; set; }
         [Parameter] public P11GalleryOrder Order { get; set; }
@@ -193,6 +201,7 @@ namespace nortetix.UI
             }
             // Wir melden dem Parent, dass der Index (neue Position) vorliegt
             Parent?.NotifyStateChanged();
+            OnIndexChanged.InvokeAsync(_currentIndex);
         }
 
         private void StartRotation()
@@ -261,6 +270,7 @@ namespace nortetix.UI
             _lastIndex = _currentIndex;
             _currentIndex = (_currentIndex - 1 + Items.Count) % Items.Count;
             Parent?.NotifyStateChanged();
+            await OnIndexChanged.InvokeAsync(_currentIndex);
             await InvokeAsync(StateHasChanged);
             if (AutoCycle) StartRotation();
         }
@@ -274,8 +284,9 @@ namespace nortetix.UI
             _lastIndex = _currentIndex;
             _currentIndex = index;
             Parent?.NotifyStateChanged();
+            await OnIndexChanged.InvokeAsync(_currentIndex);
             await InvokeAsync(StateHasChanged);
-            StartRotation();
+            if (AutoCycle) StartRotation();
         }
 
         public void Dispose()

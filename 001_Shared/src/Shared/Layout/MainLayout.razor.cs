@@ -219,7 +219,7 @@ namespace Shared.Layout
         {
             // Top navbar: desktop
             builder.OpenElement(76, "nav");
-            builder.AddAttribute(77, "class", "navbar navbar-expand-lg navbar-dark fixed-top w-100 bg-dark bg-opacity-75 d-none d-lg-block");
+            builder.AddAttribute(77, "class", "navbar navbar-expand-lg navbar-dark sticky-top w-100 bg-dark bg-opacity-75 d-none d-lg-block");
             builder.AddAttribute(78, "id", "main-nav");
             builder.OpenElement(79, "div");
             builder.AddAttribute(80, "class", "container");

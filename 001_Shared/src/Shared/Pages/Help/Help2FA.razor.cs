@@ -1,6 +1,7 @@
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Rendering;
 using nortetix.UI.Services;
+using pE;
 using pE.Pages;
 using pE.Services.AppState;
 using pE.Services.GlobalState;
