@@ -104,7 +104,7 @@ public class UserHome : ComponentBase, IDisposable
         builder.AddComponentParameter(6, "PreventScroll", false);
         builder.AddComponentParameter(7, "EnableFocusTrap", false);
         builder.AddComponentParameter(8, "CloseOnOutsideClick", false);
-        builder.AddComponentParameter(9, "CustomClass", "bg-dark bg-opacity-75 border-end border-3 border-warning shadow-lg");
+        builder.AddComponentParameter(9, "CssClass", "bg-dark bg-opacity-75 border-end border-3 border-warning shadow-lg");
         builder.AddComponentParameter(10, "Visible", isDrawerOpen);
         builder.AddComponentParameter(11, "VisibleChanged", EventCallback.Factory.Create<bool>(this, value => isDrawerOpen = value));
         builder.AddAttribute(12, "ChildContent", childContent);

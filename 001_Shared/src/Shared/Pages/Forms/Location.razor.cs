@@ -475,9 +475,7 @@ namespace Shared.Pages.Forms
             builder.AddAttribute(7, "BodyContent", (RenderFragment)(body =>
             {
                 body.OpenElement(0, "img");
-                // The full image is used as the src as-is, without the data-URL prefix that the
-                // cards add.
-                body.AddAttribute(1, "src", itemlocation.imgJpeg);
+                body.AddAttribute(1, "src", "data:image/jpeg;base64," + itemlocation.imgJpeg);
                 body.AddAttribute(2, "class", "img-fluid");
                 body.CloseElement();
             }));
