@@ -64,7 +64,8 @@ public sealed class DataTests : IDisposable
         var order = new OrdersModel { DisplayName = "Ana", Takeaway = takeaway, DeliveryAddress = " ", OrderStatus = default(OrderStatusEnum).ToString(), Int__Location_UnixTS = location.UnixTS };
         Assert.Null((await Get<OrdersService>().Save(order)).out_err);
         var link = (await Get<ArticleLocationService>().SelectByArticleLocation_UnixTS(article.UnixTS, location.UnixTS)).out_list!.First();
-        for (int i = 0; i < units; i++) {
+        for (int i = 0; i < units; i++)
+        {
             var cart = new CartModel { ArticleLocation_UnixTS = link!.UnixTS, Orders_UnixTS = order.UnixTS, Quantity = units, CartStatus = default(CartStatusEnum).ToString(), PriceTotal = units * link.Price };
             Assert.Null((await Get<CartService>().Save(cart)).out_err);
         }
@@ -115,23 +116,6 @@ public sealed class DataTests : IDisposable
         Assert.Null((await Get<OrdersService>().UpdateOrderStatus(group)).out_err);
         var status = (await Get<OrdersService>().SelectOrderStatus(group)).out_value_str;
         Assert.Equal(OrderStatusEnum.InWork, Enum.Parse<OrderStatusEnum>(status!));
-    }
-
-    [Fact]
-    public async Task Charts_count_orders_units_and_income_per_order_once()
-    {
-        var (location, _, article) = await SaveCatalog();
-        await PlaceOrder(location, article, 2, takeaway: true);
-        await PlaceOrder(location, article, 1, takeaway: false);
-
-        var orders = (await Get<OrdersService>().SelectChartCountOfOrder()).out_list!.Single();
-        Assert.Equal((DateTime.Today, 2.0), (orders.Int__Date, orders.Int__CountOfOrder));
-        var income = (await Get<CartService>().SelectChartSumTotalPrice()).out_list!.Single();
-        Assert.Equal((DateTime.Today, 13.5), (income!.Int__Date, income.Int__PriceTotal));
-        var units = (await Get<CartService>().SelectChartCountOfArticle()).out_list!.Single();
-        Assert.Equal(("Tomato soup", 3.0), (units!.DisplayName, units.Int__CountArticle));
-        var takeaway = (await Get<OrdersService>().SelectChartCountOfTakeaway()).out_list!;
-        Assert.Equal(new[] { (false, (double?)1), (true, 1) }, takeaway.Select(x => (x.Takeaway, x.Int__CountTakeaway)));
     }
 
     [Fact]

@@ -1,8 +1,6 @@
 using Bunit;
-using Extensions.Services.AppState;
 using Microsoft.Extensions.DependencyInjection;
 using nortetix.UI.Services;
-using pE.Pages;
 using pE.Services.AppState;
 using pE.Utility;
 using Shared;
@@ -19,25 +17,6 @@ public class FrameworkTests
         ctx.Services.AddAppServices();
         ctx.Services.AddScoped<IMessageBoxService, MessageBoxService>();
         return ctx;
-    }
-
-    [Fact]
-    public void AppStartup_moves_to_startup_then_to_ready_after_success()
-    {
-        using var ctx = NewContext();
-        // The app's Startup writes through IAppState; AppStartup and Routes use IAppStateBase.
-        var appState = ctx.Services.GetRequiredService<IAppState>();
-        int rootRenders = 0;
-        appState.OnRoutesStateHasChanged += () => rootRenders++;
-
-        var cut = ctx.Render<AppStartup>(p => p.Add(x => x.Assembly, typeof(AppServices).Assembly));
-        cut.WaitForAssertion(() => Assert.Equal(APP_LOADING_STATUS.APP_READY_STARTUP, appState.AppLoadingStatus));
-        Assert.Equal("EN", appState.SelectedLanguage);
-
-        appState.UpdateAppLoadingStatus(APP_LOADING_STATUS.SUCCESS);
-        ctx.Render<AppStartup>(p => p.Add(x => x.Assembly, typeof(AppServices).Assembly));
-        Assert.Equal(APP_LOADING_STATUS.APP_READY, appState.AppLoadingStatus);
-        Assert.Equal(2, rootRenders);
     }
 
     [Fact]

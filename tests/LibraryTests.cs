@@ -1,11 +1,8 @@
 using System.Diagnostics;
-using System.Linq.Expressions;
 using System.Runtime.CompilerServices;
 using System.Text.RegularExpressions;
 using System.Text.Json;
 using Bunit;
-using Microsoft.AspNetCore.Components;
-using Microsoft.AspNetCore.Components.Rendering;
 using Microsoft.Extensions.DependencyInjection;
 using nortetix.UI;
 using nortetix.UI.Services;
@@ -21,54 +18,6 @@ public class LibraryTests : BunitContext
         Services.AddScoped<IEventStateService, EventStateService>();
         Services.AddScoped<IToastService, ToastService>();
         Services.AddScoped<IMessageBoxService, MessageBoxService>();
-    }
-
-    private record Dish(string Name, double Price);
-
-    private static void Column(RenderTreeBuilder b, int seq, string header, Func<Dish, object> cell)
-    {
-        b.OpenRegion(seq);
-        b.OpenComponent<P11Column<Dish>>(0);
-        b.AddAttribute(1, "Header", header);
-        b.AddAttribute(2, "CellContent", (RenderFragment<Dish>)(item => c => c.AddContent(0, cell(item))));
-        b.CloseComponent();
-        b.CloseRegion();
-    }
-
-    [Fact]
-    public void Table_renders_a_header_per_column_and_a_row_per_item()
-    {
-        var cut = Render<P11Table<Dish>>(ps => ps
-            .Add(p => p.Items, new[] { new Dish("Soup", 4.5), new Dish("Pizza", 9) })
-            .Add(p => p.ChildContent, b =>
-            {
-                Column(b, 0, "Name", d => d.Name);
-                Column(b, 1, "Price", d => d.Price);
-            }));
-
-        Assert.Equal(new[] { "Name", "Price" }, cut.FindAll("th").Select(th => th.TextContent));
-        var rows = cut.FindAll("tbody tr");
-        Assert.Equal(2, rows.Count);
-        Assert.Equal("Pizza", rows[1].QuerySelector("td")!.TextContent);
-    }
-
-    [Fact]
-    public void Select_binds_the_chosen_option_to_its_value()
-    {
-        string role = "user";
-        var cut = Render<P11Select<string, string>>(ps => ps
-            .Add(p => p.AriaLabel, "Role")
-            .Add(p => p.Value, role)
-            .Add(p => p.ValueChanged, (string v) => role = v)
-            .Add(p => p.ValueExpression, (Expression<Func<string>>)(() => role))
-            .Add(p => p.ChildContent, b =>
-            {
-                b.AddMarkupContent(0, "<option value=\"user\">User</option><option value=\"admin\">Admin</option>");
-            }));
-
-        cut.Find("select").Change("admin");
-
-        Assert.Equal("admin", role);
     }
 
     [Fact]

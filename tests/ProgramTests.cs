@@ -23,6 +23,7 @@ public class ProgramTests : IDisposable
         var cut = ctx.Render<Routes>();
         cut.WaitForAssertion(() => Assert.Equal(APP_LOADING_STATUS.APP_READY, appState.AppLoadingStatus));
         cut.WaitForAssertion(() => Assert.Contains("/userhome", cut.FindComponent<Landing>().Find("h1 + a").GetAttribute("href")));
+        Assert.Equal(new[] { "/imprint", "/privacy", "/terms" }, cut.FindComponent<Landing>().FindAll("p a").Select(a => a.GetAttribute("href")));
         cut.FindComponent<MainLayout>();
         Assert.True(appState.IsRootPageLoaded);
     }

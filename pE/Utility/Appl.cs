@@ -12,10 +12,11 @@ namespace pE.Utility
 
         /// <summary>
         /// The MIME type of raw base64 image data, told by the encoded first bytes of the file;
-        /// application/octet-stream when it is none of jpeg, png, gif, webp.
+        /// application/octet-stream when it is none of jpeg, png, gif, webp, or no picture (null).
         /// </summary>
-        public static string DetectMimeFromBase64(string base64)
+        public static string DetectMimeFromBase64(string? base64)
         {
+            base64 ??= string.Empty;
             if (base64.StartsWith("/9j/"))
                 return "image/jpeg";
             if (base64.StartsWith("iVBORw0KGgo"))

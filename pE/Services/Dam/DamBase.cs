@@ -31,12 +31,14 @@ namespace pE.Services.Dam
         public async Task<ScalarModel> Scalar(Dictionary<string, string> param)
         {
             var result = new ScalarModel();
-            try {
+            try
+            {
                 using var conn = await Open();
                 var value = await conn.ExecuteScalarAsync(CaseSql(param), Parameters(param));
                 result.out_value_str = value is null or DBNull ? null : Convert.ToString(value, CultureInfo.InvariantCulture);
             }
-            catch (Exception ex) {
+            catch (Exception ex)
+            {
                 result.out_err = ex.Message;
             }
             return result;
@@ -45,11 +47,13 @@ namespace pE.Services.Dam
         public async Task<ReadModel<T>> ReadData<T>(Dictionary<string, string> param)
         {
             var result = new ReadModel<T>();
-            try {
+            try
+            {
                 using var conn = await Open();
                 result.out_list = (await conn.QueryAsync<T>(CaseSql(param), Parameters(param))).ToList();
             }
-            catch (Exception ex) {
+            catch (Exception ex)
+            {
                 result.out_err = ex.Message;
             }
             return result;
@@ -65,11 +69,13 @@ namespace pE.Services.Dam
         private async Task<ScalarModel> Execute(Dictionary<string, string> param)
         {
             var result = new ScalarModel();
-            try {
+            try
+            {
                 using var conn = await Open();
                 result.out_value_str = (await conn.ExecuteAsync(CaseSql(param), Parameters(param))).ToString(CultureInfo.InvariantCulture);
             }
-            catch (Exception ex) {
+            catch (Exception ex)
+            {
                 result.out_err = ex.Message;
             }
             return result;
@@ -79,7 +85,8 @@ namespace pE.Services.Dam
         {
             var conn = new SqliteConnection(_connectionString);
             await conn.OpenAsync();
-            if (await conn.ExecuteScalarAsync<long>("SELECT COUNT(*) FROM sqlite_master") == 0) {
+            if (await conn.ExecuteScalarAsync<long>("SELECT COUNT(*) FROM sqlite_master") == 0)
+            {
                 await conn.ExecuteAsync(Schema);
             }
             return conn;

@@ -43,8 +43,6 @@ CREATE TABLE IF NOT EXISTS ArticleCategory (
     Category_UnixTS TEXT,
     LastUpdateUnixTS INTEGER
 );
-CREATE INDEX IF NOT EXISTS IX_ArticleCategory_Article ON ArticleCategory (Article_UnixTS);
-CREATE INDEX IF NOT EXISTS IX_ArticleCategory_Category ON ArticleCategory (Category_UnixTS);
 
 CREATE TABLE IF NOT EXISTS ArticleLocation (
     ID INTEGER PRIMARY KEY,
@@ -55,7 +53,6 @@ CREATE TABLE IF NOT EXISTS ArticleLocation (
     ArticleStatus TEXT,
     LastUpdateUnixTS INTEGER
 );
-CREATE INDEX IF NOT EXISTS IX_ArticleLocation_Article_Location ON ArticleLocation (Article_UnixTS, Location_UnixTS);
 
 -- OrderNo and RecordDateTimeUnix (creation time) are set by the database on insert.
 CREATE TABLE IF NOT EXISTS Orders (
@@ -71,7 +68,6 @@ CREATE TABLE IF NOT EXISTS Orders (
     RecordDateTimeUnix INTEGER NOT NULL DEFAULT (CAST(strftime('%s', 'now') AS INTEGER)),
     LastUpdateUnixTS INTEGER
 );
-CREATE INDEX IF NOT EXISTS IX_Orders_Location ON Orders (Location_UnixTS);
 
 -- One row per unit; Quantity and PriceTotal are the whole order's, repeated on each row.
 CREATE TABLE IF NOT EXISTS Cart (
@@ -85,7 +81,6 @@ CREATE TABLE IF NOT EXISTS Cart (
     RecordDateTimeUnix INTEGER,
     LastUpdateUnixTS INTEGER
 );
-CREATE INDEX IF NOT EXISTS IX_Cart_Orders ON Cart (Orders_UnixTS);
 
 CREATE TABLE IF NOT EXISTS AuthUsersExtend (
     ID INTEGER PRIMARY KEY,

@@ -58,7 +58,13 @@ namespace pE.Services.Media
         {
             if (_module != null)
             {
-                try { await _module.DisposeAsync(); } catch (JSDisconnectedException) { }
+                try
+                {
+                    await _module.DisposeAsync();
+                }
+                catch (JSDisconnectedException)
+                {
+                }
             }
         }
     }

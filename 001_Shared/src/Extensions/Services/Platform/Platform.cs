@@ -28,7 +28,18 @@ namespace Extensions.Services.Platform
         /// </summary>
         public Task RegisterNativeNavigationAsync<T>(DotNetObjectReference<T> reference) where T : class => Task.CompletedTask;
 
-        public async Task NavigateBackAsync() => await JSRuntime.InvokeVoidAsync("history.back");
+        /// <summary>
+        /// Steps back only when the history holds an earlier page of this app: the Navigation API
+        /// counts this origin's entries alone. Otherwise it does nothing, so a page opened by its
+        /// address is not left for the browser's previous page.
+        /// </summary>
+        public async Task NavigateBackAsync()
+        {
+            if (await JSRuntime.GetValueAsync<bool>("navigation.canGoBack"))
+            {
+                await JSRuntime.InvokeVoidAsync("history.back");
+            }
+        }
 
         /// <summary>
         /// A browser cannot leave an app: this asks to close the window, which the browser allows

@@ -475,7 +475,7 @@ namespace Shared.Pages.Forms
             builder.AddAttribute(7, "BodyContent", (RenderFragment)(body =>
             {
                 body.OpenElement(0, "img");
-                body.AddAttribute(1, "src", "data:image/jpeg;base64," + itemlocation.imgJpeg);
+                body.AddAttribute(1, "src", "data:" + Appl.DetectMimeFromBase64(itemlocation.imgJpeg) + ";base64," + itemlocation.imgJpeg);
                 body.AddAttribute(2, "class", "img-fluid");
                 body.CloseElement();
             }));
