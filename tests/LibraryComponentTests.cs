@@ -196,6 +196,8 @@ public class LibraryComponentTests : BunitContext
         await cut.InvokeAsync(() => cut.Instance.UpdatePosition(120, 80));
         Assert.Equal(Tuple.Create(120.0, 80.0), moved);
         Assert.Contains("top: 120px; left: 80px", cut.Find(".nortetix-floating-panel").GetAttribute("style"));
+        // The click position it opens at is in viewport coordinates.
+        Assert.Contains("position: fixed", cut.Find(".nortetix-floating-panel").GetAttribute("style"));
 
         cut.Find(".nortetix-floating-panel-actions .btn-close").Click();
         cut.Render(ps => ps.Add(p => p.Visible, visible));
@@ -203,6 +205,12 @@ public class LibraryComponentTests : BunitContext
         Assert.False(visible);
         Assert.Empty(cut.FindAll(".nortetix-floating-panel"));
         Assert.False(eventState.IsLayerRegistered(id));
+
+        // Escape in the browser reaches the panel as the service's close request.
+        cut.Render(ps => ps.Add(p => p.Visible, visible = true));
+        cut.WaitForAssertion(() => Assert.True(eventState.IsLayerRegistered(id)));
+        await cut.InvokeAsync(() => eventState.TryCloseTopLayerAsync());
+        Assert.False(visible);
     }
 
     [Fact]
@@ -313,6 +321,10 @@ public class LibraryComponentTests : BunitContext
         Assert.Equal("500 !important", Root["--bs-body-font-weight"]);
         Assert.Equal("1.6 !important", Root["--bs-body-line-height"]);
         Assert.Equal("0.05em !important", Root["--nortetix-letter-spacing"]);
+
+        // A base outside MinBaseRem/MaxBaseRem is applied clamped, as the alert says.
+        Render<P11FontSize>(ps => ps.Add(p => p.Value, new FontSizeModel { _1_rem = 3 }))
+            .WaitForAssertion(() => Assert.Equal("1.5rem !important", Root["--bs-body-font-size"]));
     }
 
     [Fact]

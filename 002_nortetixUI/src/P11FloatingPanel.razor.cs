@@ -246,6 +246,8 @@ public class P11FloatingPanel : ComponentBase, IAsyncDisposable
         // The Id is copied here and copied again in OnAfterRenderAsync, so a changed Id parameter
         // takes effect after the next render.
         _id = Id;
+        // Escape reaches the panel as the service's close request; DisposeAsync removes the handler.
+        EventStateService.OnCloseRequested += HandleCloseRequest;
         // Computed at initialization so the first render already has a style string, even though
         // the position values are still 0.
         UpdateInternalStyles();
@@ -447,7 +449,7 @@ public class P11FloatingPanel : ComponentBase, IAsyncDisposable
                 builder.OpenElement(31, "div");
                 builder.AddAttribute(32, "class", "nortetix-floating-panel-resize-handle");
                 // Absolute positioning inside the panel relies on the panel's own "position:
-                // absolute" to anchor this handle to its bottom-right corner.
+                // fixed" to anchor this handle to its bottom-right corner.
                 builder.AddAttribute(33, "style", "position: absolute; right: 0; bottom: 0; width: 15px; height: 15px; cursor: nwse-resize;");
                 builder.AddElementReferenceCapture(34, value => _refResize = value);
                 builder.AddMarkupContent(35, "<svg viewBox=\"0 0 24 24\" width=\"12\" height=\"12\" fill=\"currentColor\" style=\"position: absolute; bottom: 2px; right: 2px; color: #ccc;\"><path d=\"M22,22H20V20H22V22M22,18H20V16H22V18M18,22H16V20H18V22M18,18H16V16H18V18M14,22H12V20H14V22Z\"></path></svg>");
@@ -528,9 +530,9 @@ public class P11FloatingPanel : ComponentBase, IAsyncDisposable
         {
             // A plain substring check: it finds only these exact spellings, with a single space
             // after the colon and no other variant.
-            if (Style.Contains("position: relative") || Style.Contains("position: fixed"))
+            if (Style.Contains("position: relative") || Style.Contains("position: absolute"))
             {
-                _configurationErrorMessages.AppendLine("- Warning: Custom Style contains 'position'. FloatingPanel requires 'position: absolute' to function correctly.");
+                _configurationErrorMessages.AppendLine("- Warning: Custom Style contains 'position'. FloatingPanel requires 'position: fixed' to function correctly.");
             }
         }
     }
@@ -563,7 +565,7 @@ public class P11FloatingPanel : ComponentBase, IAsyncDisposable
             $"width: {(_currentWidth > 0 ? _currentWidth + "px" : (Width > 0 ? Width + "px" : "auto"))}",
             $"height: {(_currentHeight > 0 ? _currentHeight + "px" : (Height > 0 ? Height + "px" : "auto"))}",
             $"z-index: {_zIndex}",
-            "position: absolute",
+            "position: fixed",
             "background: white",
             "overflow: hidden"
         };
@@ -596,6 +598,15 @@ public class P11FloatingPanel : ComponentBase, IAsyncDisposable
         // through Visible.
         await EventStateService.LogDebugAsync(_componentName, "Close button clicked for Panel: {0}", _id);
         await CloseAsync(isInternalCall: true);
+    }
+
+    /// <summary>
+    /// Event handler (async void) for close requests raised by the event state service, e.g. on Escape.
+    /// </summary>
+    private async void HandleCloseRequest(Guid id)
+    {
+        if (id == _id)
+            await InvokeAsync(() => CloseAsync(isInternalCall: true));
     }
 
     /// <summary>
@@ -668,6 +679,7 @@ public class P11FloatingPanel : ComponentBase, IAsyncDisposable
         _jsInitializedForCurrentSession = false; // Sofort sperren
 
         await EventStateService.LogDebugAsync(_componentName, "DisposeAsync called for ID: {0}", _id);
+        EventStateService.OnCloseRequested -= HandleCloseRequest;
         // Unregistering runs without any check, so this must be harmless when CloseAsync has
         // already unregistered the layer.
         EventStateService.UnregisterLayer(_id);

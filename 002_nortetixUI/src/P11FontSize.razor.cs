@@ -287,15 +287,17 @@ public class P11FontSize : ComponentBase
         // pass. For example, 1.5000004 against a maximum of 1.5 raises no error.
         if (Math.Abs(Value._1_rem - clampedInitialRem) > 0.001)
         {
-            // Unlike the two checks above, this one does not return. SetFonts below still runs
-            // with the unclamped Value, while the alert replaces the buttons.
+            // Unlike the two checks above, this one does not return. SetFonts below runs with the
+            // clamped base size, while the alert replaces the buttons.
             _hasConfigurationError = true;
             _configurationErrorMessage = $"The base font size ({Value._1_rem.ToString(CultureInfo.InvariantCulture)}rem) is outside the allowed range of {MinBaseRem}rem to {MaxBaseRem}rem. It was clamped to {clampedInitialRem.ToString(CultureInfo.InvariantCulture)}rem.";
         }
 
         // This runs on every parameter set, including when Hide is true. A hidden instance
         // therefore still pushes its Value to the theme.
-        await SetFonts(Value);
+        var applied = Value.Clone();
+        applied._1_rem = clampedInitialRem;
+        await SetFonts(applied);
     }
 
     /// <summary>

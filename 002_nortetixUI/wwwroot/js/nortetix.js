@@ -190,6 +190,8 @@ window.p11Js = (() => {
         FloatingPanel: {
             initializeFloatingPanel(el, elementId, header, ref, resizeHandle) {
                 drop(elementId);
+                // Only for Escape, which asks the service to close this layer; Tab and clicks stay free.
+                trap({ el, id: elementId, noTabTrap: true, escape: () => call(eventRef, 'HandleNativeBack', false, elementId), outside: () => {} });
                 const offs = [
                     on(el, 'pointerdown', () => call(ref, 'ActivatePanel')),
                     drag(header, e => {
@@ -213,7 +215,7 @@ window.p11Js = (() => {
                 }
                 cleanups[elementId] = () => offs.forEach(off => off());
             },
-            releaseFloatingPanel(elementId) { drop(elementId); }
+            releaseFloatingPanel(elementId) { release(elementId, false); drop(elementId); }
         },
 
         // A native <progress> is styled through pseudo-elements, so the styles go into a <style>
