@@ -404,18 +404,20 @@ public class LibraryComponentTests : BunitContext
     }
 
     [Fact]
-    public void Carousel_alt_moves_by_its_arrows_and_indicators()
+    public async Task Carousel_alt_moves_by_its_arrows_and_indicators()
     {
         var cut = Render<P11Carousel_alt<string>>(ps => ps
             .Add(p => p.Items, new[] { "Soup", "Pizza", "Cake" })
             .Add(p => p.AutoCycle, false)
             .Add(p => p.BackgroundTemplate, s => $"<p>{s}</p>"));
+        // The carousel renders once more when its script setup is done; clicks wait for that.
+        cut.WaitForElement(".nortetix-initialized");
 
-        cut.Find(".nortetix-carousel-control-next").Click();
+        await cut.Find(".nortetix-carousel-control-next").ClickAsync(new());
         Assert.Equal("Pizza", cut.Find(".nortetix-slide.nortetix-active").TextContent.Trim());
-        cut.Find("[aria-label='Go to slide 3']").Click();
+        await cut.Find("[aria-label='Go to slide 3']").ClickAsync(new());
         Assert.Equal("Cake", cut.Find(".nortetix-slide.nortetix-active").TextContent.Trim());
-        cut.Find(".nortetix-carousel-control-prev").Click();
+        await cut.Find(".nortetix-carousel-control-prev").ClickAsync(new());
 
         Assert.Equal("Pizza", cut.Find(".nortetix-slide.nortetix-active").TextContent.Trim());
         Assert.Equal("true", cut.Find("[aria-label='Go to slide 2']").GetAttribute("aria-current"));
@@ -429,8 +431,9 @@ public class LibraryComponentTests : BunitContext
             .Add(p => p.AutoCycle, false)
             .Add(p => p.Interval, 20)
             .Add(p => p.BackgroundTemplate, s => $"<p>{s}</p>"));
+        cut.WaitForElement(".nortetix-initialized");
 
-        cut.Find("[aria-label='Go to slide 2']").Click();
+        await cut.Find("[aria-label='Go to slide 2']").ClickAsync(new());
         await Task.Delay(200);
 
         Assert.Equal("Pizza", cut.Find(".nortetix-slide.nortetix-active").TextContent.Trim());
