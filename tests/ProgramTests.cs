@@ -1,4 +1,5 @@
 using Bunit;
+using Microsoft.AspNetCore.Components;
 using Microsoft.Extensions.DependencyInjection;
 using Microsoft.JSInterop;
 using pE.Services.AppState;
@@ -43,5 +44,21 @@ public class ProgramTests : IDisposable
         cut.FindAll("button").Single(b => b.TextContent == "Ok").Click();
         cut.WaitForAssertion(() => cut.FindComponent<Landing>());
         Assert.Equal(APP_LOADING_STATUS.APP_READY, appState.AppLoadingStatus);
+    }
+
+    [Fact]
+    public void A_legal_page_shows_its_title_once_and_its_close_ends_on_the_landing_page()
+    {
+        using var ctx = TestApp.NewContext(_dir);
+        var navigation = ctx.Services.GetRequiredService<NavigationManager>();
+        const string title = "Terms and Conditions";
+        navigation.NavigateTo("/terms");
+
+        var cut = ctx.Render<Routes>();
+        cut.WaitForAssertion(() => Assert.Equal(title, cut.Find(".nortetix-page-native-container .nortetix-modal-title-text").TextContent));
+        Assert.Single(cut.FindAll("*"), e => e.ChildElementCount == 0 && e.TextContent.Trim() == title);
+
+        cut.Find(".nortetix-page-native-container .nortetix-header-right button").Click();
+        cut.WaitForAssertion(() => Assert.EndsWith("/landing", navigation.Uri), TimeSpan.FromSeconds(5));
     }
 }

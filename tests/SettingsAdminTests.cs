@@ -63,4 +63,24 @@ public class SettingsAdminTests : IDisposable
         Assert.Equal(mains.UnixTS, (await ctx.Services.GetRequiredService<ArticleCategoryService>().SelectByArticle_UnixTS(article.UnixTS)).out_list!.Single()!.Category_UnixTS);
         Assert.Equal(5, (await ctx.Services.GetRequiredService<ArticleLocationService>().SelectByArticle_UnixTS(article.UnixTS)).out_list!.Single()!.Price);
     }
+
+    [Fact]
+    public async Task A_click_on_the_location_picture_opens_the_preview_with_the_full_picture_and_its_close_closes_it()
+    {
+        using var ctx = TestApp.NewContext(_dir);
+        await ctx.Services.GetRequiredService<LocationService>().Save(new LocationModel { DisplayName = "Centre", imgJpeg = "/9j/full", imgJpegThumbnail = "/9j/thumb" });
+        await SignInTests.Login(ctx, "max@example.org", "pw", register: true);
+        var page = ctx.Render<SettingsAdmin>();
+        IElement? Preview() => page.FindAll("#locations .modal.show").SingleOrDefault(m => m.QuerySelector("img.img-fluid") != null);
+
+        page.WaitForAssertion(() => page.Find("#locations button[aria-label=Location]"));
+        await page.Find("#locations button[aria-label=Location]").ClickAsync(new());
+        Assert.Null(Preview());
+        await page.Find("#locations img[src$=thumb]").ClickAsync(new());
+
+        Assert.Equal("data:image/jpeg;base64,/9j/full", Preview()!.QuerySelector("img.img-fluid")!.GetAttribute("src"));
+        Assert.Contains("Centre", Preview()!.QuerySelector(".modal-title")!.TextContent);
+        await Preview()!.QuerySelector(".btn-close")!.ClickAsync(new());
+        Assert.Null(Preview());
+    }
 }

@@ -93,7 +93,7 @@ window.p11Js = (() => {
     document.addEventListener('keydown', e => {
         const t = traps[traps.length - 1];
         if (!t) return;
-        if (e.key === 'Escape') t.escape();
+        if (e.key === 'Escape') t.escape(e);
         if (e.key !== 'Tab' || t.noTabTrap) return;
         const items = t.el.querySelectorAll(focusable), cur = document.activeElement;
         const leaving = !t.el.contains(cur) || (e.shiftKey ? cur === t.el || cur === items[0] : cur === items[items.length - 1]);
@@ -132,8 +132,12 @@ window.p11Js = (() => {
             showSimpleOverlay(el, preventScroll) {
                 if (preventScroll) lock(el.id, true);
                 el.focus({ preventScroll: true });
+                // A click on the overlay's own empty parts, not on the caller's content or the header, goes to the backdrop.
+                drop(el.id);
+                cleanups[el.id] = on(el, 'click', e => e.target.matches('.nortetix-overlay-container, .nortetix-overlay-body, .nortetix-overlay-scroll-container')
+                    && el.querySelector('.nortetix-overlay-backdrop')?.click());
             },
-            hideSimpleOverlay(elementId) { lock(elementId, false); },
+            hideSimpleOverlay(elementId) { lock(elementId, false); drop(elementId); },
             toggleBodyClass(className, force) { document.body.classList.toggle(className, force); }
         },
 
@@ -191,7 +195,8 @@ window.p11Js = (() => {
             initializeFloatingPanel(el, elementId, header, ref, resizeHandle) {
                 drop(elementId);
                 // Only for Escape, which asks the service to close this layer; Tab and clicks stay free.
-                trap({ el, id: elementId, noTabTrap: true, escape: () => call(eventRef, 'HandleNativeBack', false, elementId), outside: () => {} });
+                // An overlay or offcanvas that holds the focus closes on Escape itself, and the panel waits for the next one.
+                trap({ el, id: elementId, noTabTrap: true, escape: e => e.target.closest('.nortetix-overlay-wrapper, .offcanvas') || call(eventRef, 'HandleNativeBack', false, elementId), outside: () => {} });
                 const offs = [
                     on(el, 'pointerdown', () => call(ref, 'ActivatePanel')),
                     drag(header, e => {

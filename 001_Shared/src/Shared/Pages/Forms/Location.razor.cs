@@ -314,7 +314,8 @@ namespace Shared.Pages.Forms
                     // the Media component wrote into imgJpegThumbnail.
                     builder.AddAttribute(16, "src", "data:" + Appl.DetectMimeFromBase64(itemlocation.imgJpegThumbnail) + ";base64," + itemlocation.imgJpegThumbnail);
                     builder.AddAttribute(17, "class", "img-thumbnail border-warning rounded-4");
-                    builder.AddAttribute(18, "style", "height: 150px; width: 150px; object-fit: cover;");
+                    builder.AddAttribute(18, "style", "height: 150px; width: 150px; object-fit: cover; cursor: pointer;");
+                    builder.AddAttribute(18, "onclick", EventCallback.Factory.Create(this, () => itemlocation.Int__isPreviewOpen = true));
                     builder.CloseElement();
                 }
             }
