@@ -55,6 +55,8 @@ public sealed class AdminTests : IDisposable
         await cut.FindAll("button").First(b => b.TextContent.Contains("Role")).ClickAsync(new());
         var ben = () => cut.FindAll("tbody tr").Single(tr => tr.TextContent.Contains("ben"));
         cut.WaitForAssertion(() => ben());
+        // IsResponsive: the table sits in Bootstrap's wrapper and scrolls sideways on a phone.
+        Assert.NotNull(cut.Find(".table-responsive > table"));
         await ben().QuerySelector("button[title=Edit]")!.ClickAsync(new());
         await ben().QuerySelector("select")!.ChangeAsync(new() { Value = "cashier" });
         await ben().QuerySelector("button[title=Save]")!.ClickAsync(new());

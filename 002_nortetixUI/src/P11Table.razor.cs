@@ -115,6 +115,12 @@ namespace nortetix.UI
             }
             else
             {
+                // Bootstrap's wrapper lets a wide table scroll sideways inside its container.
+                if (IsResponsive)
+                {
+                    __builder.OpenElement(33, "div");
+                    __builder.AddAttribute(34, "class", "table-responsive");
+                }
                 __builder.OpenElement(8, "table");
                 __builder.AddAttribute(9, "class", CalculatedCssClass);
 
@@ -179,6 +185,10 @@ namespace nortetix.UI
                 }
                 __builder.CloseElement(); // tbody
                 __builder.CloseElement(); // table
+                if (IsResponsive)
+                {
+                    __builder.CloseElement(); // div.table-responsive
+                }
             }
 
             // This sits outside the if/else, so child columns still register when the error alert

@@ -6,6 +6,7 @@ window.p11Js = (() => {
     // Field names as SwipeConfigurationModel serializes them.
     const config = { edgeSize: 25, threshold: 80, maxVerticalDelta: 60, iosEdgeSize: 25, iosThreshold: 80 };
     const traps = [];     // open dialogs and drawers; the last one gets the keys and outside clicks
+    const panels = new Set();  // ids of open floating panels: the last one gets Escape when no trap is open
     const locks = new Set();  // ids that keep the page from scrolling
     const cleanups = {};  // listeners to remove, by the id the component releases them with
     const charts = {};
@@ -92,8 +93,11 @@ window.p11Js = (() => {
 
     document.addEventListener('keydown', e => {
         const t = traps[traps.length - 1];
+        // A floating panel closes on Escape unless an overlay or offcanvas is open over it; those close themselves.
+        if (!t && e.key === 'Escape' && panels.size && !document.querySelector('.nortetix-overlay-wrapper, .offcanvas.show, .offcanvas.showing'))
+            call(eventRef, 'HandleNativeBack', false, [...panels].pop());
         if (!t) return;
-        if (e.key === 'Escape') t.escape(e);
+        if (e.key === 'Escape') t.escape();
         if (e.key !== 'Tab' || t.noTabTrap) return;
         const items = t.el.querySelectorAll(focusable), cur = document.activeElement;
         const leaving = !t.el.contains(cur) || (e.shiftKey ? cur === t.el || cur === items[0] : cur === items[items.length - 1]);
@@ -194,9 +198,9 @@ window.p11Js = (() => {
         FloatingPanel: {
             initializeFloatingPanel(el, elementId, header, ref, resizeHandle) {
                 drop(elementId);
-                // Only for Escape, which asks the service to close this layer; Tab and clicks stay free.
-                // An overlay or offcanvas that holds the focus closes on Escape itself, and the panel waits for the next one.
-                trap({ el, id: elementId, noTabTrap: true, escape: e => e.target.closest('.nortetix-overlay-wrapper, .offcanvas') || call(eventRef, 'HandleNativeBack', false, elementId), outside: () => {} });
+                // Not a trap: Escape asks the service to close it, and Tab, clicks and swipes stay free.
+                panels.delete(elementId);
+                panels.add(elementId);
                 const offs = [
                     on(el, 'pointerdown', () => call(ref, 'ActivatePanel')),
                     drag(header, e => {
@@ -220,7 +224,10 @@ window.p11Js = (() => {
                 }
                 cleanups[elementId] = () => offs.forEach(off => off());
             },
-            releaseFloatingPanel(elementId) { release(elementId, false); drop(elementId); }
+            releaseFloatingPanel(elementId) {
+                panels.delete(elementId);
+                drop(elementId);
+            }
         },
 
         // A native <progress> is styled through pseudo-elements, so the styles go into a <style>

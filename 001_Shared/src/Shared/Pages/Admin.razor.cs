@@ -719,7 +719,7 @@ public class Admin : ComponentBase
             if (_isVisibleSelectRole)
             {
                 cell.OpenComponent<P11Select<string, string>>(0);
-                cell.AddAttribute(1, "CssClass", "form-select form-select-sm bg-dark text-light border-warning");
+                cell.AddAttribute(1, "CssClass", "form-select form-select-sm w-auto bg-dark text-light border-warning");
                 cell.AddAttribute(2, "AriaLabel", _appState.T("Select user role"));
                 cell.AddAttribute(3, "Value", item.UserRole);
                 cell.AddAttribute(4, "ValueChanged", EventCallback.Factory.Create<string>(this, value => item.UserRole = value));
