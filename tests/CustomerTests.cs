@@ -21,7 +21,8 @@ public class CustomerTests : IDisposable
         Directory.Delete(_dir, true);
     }
 
-    // Two locations and one category whose article is priced at the first location only.
+    // Two locations and one category whose article is priced at the first location only, at 1.1,
+    // so that three units sum to 3.3000000000000003 unless the total is rounded.
     private static async Task<LocationModel> SaveCatalog(BunitContext ctx)
     {
         var centre = new LocationModel { DisplayName = "Centre", Details = "Main St 5" };
@@ -32,7 +33,7 @@ public class CustomerTests : IDisposable
         await ctx.Services.GetRequiredService<CategoryService>().Save(category);
         await ctx.Services.GetRequiredService<ArticleService>().Save(article, STORAGE_LOCATION.DB);
         await ctx.Services.GetRequiredService<ArticleCategoryService>().Save(new ArticleCategoryModel { Article_UnixTS = article.UnixTS, Category_UnixTS = category.UnixTS }, STORAGE_LOCATION.DB);
-        await ctx.Services.GetRequiredService<ArticleLocationService>().Save(new ArticleLocationModel { Article_UnixTS = article.UnixTS, Location_UnixTS = centre.UnixTS, Price = 4.5 }, STORAGE_LOCATION.DB);
+        await ctx.Services.GetRequiredService<ArticleLocationService>().Save(new ArticleLocationModel { Article_UnixTS = article.UnixTS, Location_UnixTS = centre.UnixTS, Price = 1.1 }, STORAGE_LOCATION.DB);
         return centre;
     }
 
@@ -60,6 +61,7 @@ public class CustomerTests : IDisposable
         var add = home.WaitForElement("button[aria-label=Cart]");
         await add.ClickAsync(new());
         await home.Find("button[aria-label=Cart]").ClickAsync(new());
+        await home.Find("button[aria-label=Cart]").ClickAsync(new());
 
         var cart = ctx.Render<Cart>();
         var order = cart.FindAll("button").Single(b => b.TextContent == "Order").ClickAsync(new());
@@ -68,8 +70,8 @@ public class CustomerTests : IDisposable
         await order;
 
         var rows = (await ctx.Services.GetRequiredService<OrdersService>().SelectByLocation_UnixTS()).out_list!;
-        Assert.Equal(2, rows.Count);
-        Assert.All(rows, r => Assert.Equal((1, "gina", 9.0, "Tomato soup"), (r.OrderNo, r.OrdersDisplayName, r.PriceTotal, r.ArticleDisplayName)));
+        Assert.Equal(3, rows.Count);
+        Assert.All(rows, r => Assert.Equal((1, "gina", 3.3, "Tomato soup"), (r.OrderNo, r.OrdersDisplayName, r.PriceTotal, r.ArticleDisplayName)));
         Assert.Empty(ctx.Services.GetRequiredService<Shared.Services.App.DrawerService>().ListArticle);
         // No stores the empty string, so the question is not asked again.
         Assert.Equal(new object[] { "location__" + pE.Utility.Appl.ApplicationName, "" }, ctx.JSInterop.VerifyInvoke("localStorage.setItem").Arguments);

@@ -93,8 +93,8 @@ window.p11Js = (() => {
 
     document.addEventListener('keydown', e => {
         const t = traps[traps.length - 1];
-        // A floating panel closes on Escape unless an overlay or offcanvas is open over it; those close themselves.
-        if (!t && e.key === 'Escape' && panels.size && !document.querySelector('.nortetix-overlay-wrapper, .offcanvas.show, .offcanvas.showing'))
+        // A floating panel closes on Escape unless an overlay, offcanvas or dropdown menu is open over it; those close themselves.
+        if (!t && e.key === 'Escape' && panels.size && !document.querySelector('.nortetix-overlay-wrapper, .offcanvas.show, .offcanvas.showing, .dropdown-menu.show'))
             call(eventRef, 'HandleNativeBack', false, [...panels].pop());
         if (!t) return;
         if (e.key === 'Escape') t.escape();

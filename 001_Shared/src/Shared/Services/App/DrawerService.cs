@@ -66,10 +66,10 @@ namespace Shared.Services.App
         public double TotalPrice()
         {
             // Each group is priced from its first entry, so every unit is charged at that entry's
-            // price: two units at 4.5 give 9.
-            return ListArticle
+            // price: two units at 4.5 give 9. The sum is rounded to cents, so three units at 1.1 give 3.3.
+            return Math.Round(ListArticle
                 .GroupBy(x => x.UnixTS)
-                .Sum(g => g.First().Int__Price * g.Count());
+                .Sum(g => g.First().Int__Price * g.Count()), 2);
         }
     }
 
