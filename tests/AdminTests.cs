@@ -22,17 +22,17 @@ public sealed class AdminTests : IDisposable
         await SignInTests.Login(ctx, "admin@example.org", "pw", register: true);
         var s = ctx.Services;
         var location = new LocationModel { DisplayName = "Centre" };
-        var article = new ArticleModel { DisplayName = "Soup", Price_std = 4.5 };
+        var article = new ArticleModel { DisplayName = "Soup", Price_std = 1.1 };
         await s.GetRequiredService<LocationService>().Save(location);
         await s.GetRequiredService<ArticleService>().Save(article, STORAGE_LOCATION.DB);
-        await s.GetRequiredService<ArticleLocationService>().Save(new ArticleLocationModel { Article_UnixTS = article.UnixTS, Location_UnixTS = location.UnixTS, Price = 4.5 }, STORAGE_LOCATION.DB);
+        await s.GetRequiredService<ArticleLocationService>().Save(new ArticleLocationModel { Article_UnixTS = article.UnixTS, Location_UnixTS = location.UnixTS, Price = 1.1 }, STORAGE_LOCATION.DB);
         var link = (await s.GetRequiredService<ArticleLocationService>().SelectByArticle_UnixTS(article.UnixTS)).out_list!.Single()!;
         foreach (var (units, takeaway) in new[] { (2, true), (1, false) })
         {
             var order = new OrdersModel { DisplayName = "admin", Takeaway = takeaway, OrderStatus = "Open", Int__Location_UnixTS = location.UnixTS };
             await s.GetRequiredService<OrdersService>().Save(order);
             for (int i = 0; i < units; i++)
-                await s.GetRequiredService<CartService>().Save(new CartModel { ArticleLocation_UnixTS = link.UnixTS, Orders_UnixTS = order.UnixTS, Quantity = units, CartStatus = "Open", PriceTotal = units * 4.5 });
+                await s.GetRequiredService<CartService>().Save(new CartModel { ArticleLocation_UnixTS = link.UnixTS, Orders_UnixTS = order.UnixTS, Quantity = units, CartStatus = "Open", PriceTotal = units * 1.1 });
         }
 
         var cut = ctx.Render<Admin>();
@@ -40,7 +40,7 @@ public sealed class AdminTests : IDisposable
         // Each chart carries its points in its hidden data table: one row per label.
         var today = DateTime.Today.ToString("dd.MM");
         cut.WaitForAssertion(() => Assert.Equal(
-            new[] { $"{today}:2", $"{today}:13.5", "Soup:3", "For here:1", "Takeaway:1" },
+            new[] { $"{today}:2", $"{today}:3.3", "Soup:3", "For here:1", "Takeaway:1" },
             cut.FindAll(".nortetix-chart-container tbody tr").Select(tr => tr.QuerySelector("th")!.TextContent + ":" + tr.QuerySelector("td")!.TextContent)));
     }
 

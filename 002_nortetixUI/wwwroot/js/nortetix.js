@@ -10,7 +10,9 @@ window.p11Js = (() => {
     const locks = new Set();  // ids that keep the page from scrolling
     const cleanups = {};  // listeners to remove, by the id the component releases them with
     const charts = {};
-    const focusable = 'a[href], button:not([disabled]), input:not([disabled]), select:not([disabled]), textarea:not([disabled]), [tabindex]:not([tabindex="-1"])';
+    const focusable = 'a[href], button:not([disabled]), input:not([disabled]), select:not([disabled]), textarea:not([disabled]), [tabindex]:not([tabindex="-1"]), summary';
+    // Only the focusable elements that are shown, not those in a closed <details> or hidden otherwise.
+    const shown = el => [...el.querySelectorAll(focusable)].filter(i => i.checkVisibility());
 
     const call = (ref, method, ...args) => ref?.invokeMethodAsync(method, ...args)
         .catch(e => debug && console.log('[p11Js]', method, e));
@@ -55,7 +57,7 @@ window.p11Js = (() => {
     }
 
     function wrapTab(el, backwards) {
-        const items = el.querySelectorAll(focusable);
+        const items = shown(el);
         ((backwards ? items[items.length - 1] : items[0]) ?? el).focus();
     }
 
@@ -93,13 +95,15 @@ window.p11Js = (() => {
 
     document.addEventListener('keydown', e => {
         const t = traps[traps.length - 1];
+        const menu = document.querySelector('.dropdown-menu.show');
         // A floating panel closes on Escape unless an overlay, offcanvas or dropdown menu is open over it; those close themselves.
-        if (!t && e.key === 'Escape' && panels.size && !document.querySelector('.nortetix-overlay-wrapper, .offcanvas.show, .offcanvas.showing, .dropdown-menu.show'))
+        if (!t && e.key === 'Escape' && panels.size && !menu && !document.querySelector('.nortetix-overlay-wrapper, .offcanvas.show, .offcanvas.showing'))
             call(eventRef, 'HandleNativeBack', false, [...panels].pop());
         if (!t) return;
-        if (e.key === 'Escape') t.escape();
+        // An open dropdown menu in a dialog or drawer closes itself first.
+        if (e.key === 'Escape' && !menu) t.escape();
         if (e.key !== 'Tab' || t.noTabTrap) return;
-        const items = t.el.querySelectorAll(focusable), cur = document.activeElement;
+        const items = shown(t.el), cur = document.activeElement;
         const leaving = !t.el.contains(cur) || (e.shiftKey ? cur === t.el || cur === items[0] : cur === items[items.length - 1]);
         if (leaving || !items.length) {
             e.preventDefault();

@@ -119,9 +119,9 @@ namespace pE.Services.Dam
             ["Select>>Cart"] = "SELECT * FROM Cart ORDER BY ID",
             ["UpdateCartStatus>>Cart"] = $"UPDATE Cart SET CartStatus = @CartStatus, LastUpdateUnixTS = {LastUpdate} WHERE UnixTS = @UnixTS",
             ["SelectCartStatus>>Cart"] = "SELECT CartStatus FROM Cart WHERE UnixTS = @UnixTS",
-            // Every row of an order carries the order's total, so each order is summed once.
+            // Every row of an order carries the order's total, so each order is summed once; the day's sum is rounded to cents.
             ["SelectChartSumTotalPrice>>Cart"] = $"""
-                SELECT Int__Date, SUM(PriceTotal) AS Int__PriceTotal
+                SELECT Int__Date, ROUND(SUM(PriceTotal), 2) AS Int__PriceTotal
                 FROM (SELECT MAX(PriceTotal) AS PriceTotal, {Day("MIN(RecordDateTimeUnix)")} AS Int__Date
                       FROM Cart GROUP BY Orders_UnixTS)
                 GROUP BY Int__Date ORDER BY Int__Date
