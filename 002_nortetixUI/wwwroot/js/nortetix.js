@@ -94,14 +94,14 @@ window.p11Js = (() => {
     });
 
     document.addEventListener('keydown', e => {
+        // An open dropdown menu closes itself on Escape, before the dialog, drawer or panel it sits in.
+        if (e.key === 'Escape' && document.querySelector('.dropdown-menu.show')) return;
         const t = traps[traps.length - 1];
-        const menu = document.querySelector('.dropdown-menu.show');
-        // A floating panel closes on Escape unless an overlay, offcanvas or dropdown menu is open over it; those close themselves.
-        if (!t && e.key === 'Escape' && panels.size && !menu && !document.querySelector('.nortetix-overlay-wrapper, .offcanvas.show, .offcanvas.showing'))
+        // A floating panel closes on Escape unless an overlay or offcanvas is open over it; those close themselves.
+        if (!t && e.key === 'Escape' && panels.size && !document.querySelector('.nortetix-overlay-wrapper, .offcanvas.show, .offcanvas.showing'))
             call(eventRef, 'HandleNativeBack', false, [...panels].pop());
         if (!t) return;
-        // An open dropdown menu in a dialog or drawer closes itself first.
-        if (e.key === 'Escape' && !menu) t.escape();
+        if (e.key === 'Escape') t.escape();
         if (e.key !== 'Tab' || t.noTabTrap) return;
         const items = shown(t.el), cur = document.activeElement;
         const leaving = !t.el.contains(cur) || (e.shiftKey ? cur === t.el || cur === items[0] : cur === items[items.length - 1]);
