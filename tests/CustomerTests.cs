@@ -62,6 +62,10 @@ public class CustomerTests : IDisposable
         await add.ClickAsync(new());
         await home.Find("button[aria-label=Cart]").ClickAsync(new());
         await home.Find("button[aria-label=Cart]").ClickAsync(new());
+        // UserHome's two cart drawers, one hidden at each width, open without a focus trap.
+        var traps = ctx.JSInterop.Invocations["p11Js.DrawerNative.focusDrawerAndTrapNative"];
+        Assert.NotEmpty(traps);
+        Assert.All(traps, t => Assert.Equal(false, t.Arguments[4]));
 
         var cart = ctx.Render<Cart>();
         var order = cart.FindAll("button").Single(b => b.TextContent == "Order").ClickAsync(new());

@@ -314,7 +314,7 @@ public class P11DrawerNative : ComponentBase, IAsyncDisposable
                     _id.ToString(),
                     Position.ToString().ToLowerInvariant(),
                     PreventScroll,
-                    true,
+                    EnableFocusTrap,
                     _dotNetRef
                 );
 

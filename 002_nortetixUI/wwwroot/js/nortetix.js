@@ -94,9 +94,10 @@ window.p11Js = (() => {
     });
 
     document.addEventListener('keydown', e => {
-        // An open dropdown menu closes itself on Escape, before the dialog, drawer or panel it sits in.
-        if (e.key === 'Escape' && document.querySelector('.dropdown-menu.show')) return;
         const t = traps[traps.length - 1];
+        // An open dropdown menu closes itself on Escape, before the dialog, drawer or panel it sits in;
+        // while a dialog or drawer is open, only a menu inside the top one counts.
+        if (e.key === 'Escape' && (t?.el ?? document).querySelector('.dropdown-menu.show')) return;
         // A floating panel closes on Escape unless an overlay or offcanvas is open over it; those close themselves.
         if (!t && e.key === 'Escape' && panels.size && !document.querySelector('.nortetix-overlay-wrapper, .offcanvas.show, .offcanvas.showing'))
             call(eventRef, 'HandleNativeBack', false, [...panels].pop());
