@@ -95,9 +95,9 @@ window.p11Js = (() => {
 
     document.addEventListener('keydown', e => {
         const t = traps[traps.length - 1];
-        // An open dropdown menu closes itself on Escape, before the dialog, drawer or panel it sits in;
-        // while a dialog or drawer is open, only a menu inside the top one counts.
-        if (e.key === 'Escape' && (t?.el ?? document).querySelector('.dropdown-menu.show')) return;
+        // An Escape pressed in an open dropdown menu closes only that menu (it hears it on its own panel),
+        // before any dialog, drawer or panel; an Escape elsewhere goes on to them.
+        if (e.key === 'Escape' && e.target.closest('.dropdown-menu.show')) return;
         // A floating panel closes on Escape unless an overlay or offcanvas is open over it; those close themselves.
         if (!t && e.key === 'Escape' && panels.size && !document.querySelector('.nortetix-overlay-wrapper, .offcanvas.show, .offcanvas.showing'))
             call(eventRef, 'HandleNativeBack', false, [...panels].pop());
