@@ -15,7 +15,7 @@ using Shared.Services.Db;
 namespace Shared.Pages;
 
 [Route("/cart")]
-public class Cart : ComponentBase
+public class Cart : ComponentBase, IDisposable
 {
     [Parameter]
     public string? Error { get; set; }
@@ -55,6 +55,11 @@ public class Cart : ComponentBase
         // Re-renders the page whenever the drawer service reports a change, so quantity and total
         // follow edits made here or elsewhere.
         _drawerService.OnChange += StateHasChanged;
+    }
+
+    public void Dispose()
+    {
+        _drawerService.OnChange -= StateHasChanged;
     }
 
     bool Takeaway { get; set; } = true;
