@@ -256,10 +256,8 @@ namespace Shared.Pages.Help
                 // This is a verbatim string, so its line breaks are part of the text and it begins
                 // with a newline. The <b> tags and the _content/Shared/img paths are passed to
                 // Help unchanged inside the text. The manual link is built from
-                // Appl.ApplicationName and _appState.SelectedLanguage, not from Language. For an
-                // application name of X and a selected language of DE, the path ends in
-                // X/XUserGuide_DE.pdf. When the code came from storage or the fallback, the suffix
-                // is whatever app state holds.
+                // Appl.ApplicationName and Language. For an application name of X and a
+                // language of DE, the path ends in X/XUserGuide_DE.pdf.
                 Body = @"
 1. Sharing (Data Sharing):
 - The Sharing form is used to define a base of users with whom data is intended to be shared.
@@ -287,7 +285,7 @@ _content/Shared/img/video_SharingTodo.gif
 
 Note
 A detailed description of the application can be found in our linked user manual
-https://docs.example/_doc/" + Appl.ApplicationName + "/" + Appl.ApplicationName + @"UserGuide_" + _appState.SelectedLanguage + @".pdf
+https://docs.example/_doc/" + Appl.ApplicationName + "/" + Appl.ApplicationName + @"UserGuide_" + Language + @".pdf
 ";
                 break;
 
@@ -321,7 +319,7 @@ _content/Shared/img/video_SharingTodo.gif
 
 Hinweis
 Eine detaillierte Beschreibung der Anwendung finden Sie in unserem verlinkten Benutzerhandbuch
-https://docs.example/_doc/" + Appl.ApplicationName + "/" + Appl.ApplicationName + @"UserGuide_" + _appState.SelectedLanguage + @".pdf
+https://docs.example/_doc/" + Appl.ApplicationName + "/" + Appl.ApplicationName + @"UserGuide_" + Language + @".pdf
 ";
                 break;
 
@@ -354,7 +352,7 @@ _content/Shared/img/video_SharingTodo.gif
 
 Note
 Une description détaillée de l'application se trouve dans notre manuel utilisateur lié
-https://docs.example/_doc/" + Appl.ApplicationName + "/" + Appl.ApplicationName + @"UserGuide_" + _appState.SelectedLanguage + @".pdf
+https://docs.example/_doc/" + Appl.ApplicationName + "/" + Appl.ApplicationName + @"UserGuide_" + Language + @".pdf
 ";
                 break;
 
@@ -386,7 +384,7 @@ _content/Shared/img/video_SharingTodo.gif
 
 Nota
 Una descrizione dettagliata dell'applicazione si trova nel nostro manuale utente collegato
-https://docs.example/_doc/" + Appl.ApplicationName + "/" + Appl.ApplicationName + @"UserGuide_" + _appState.SelectedLanguage + @".pdf
+https://docs.example/_doc/" + Appl.ApplicationName + "/" + Appl.ApplicationName + @"UserGuide_" + Language + @".pdf
 ";
                 break;
 
@@ -420,7 +418,7 @@ _content/Shared/img/video_SharingTodo.gif
 
 ملاحظة
 وصف مفصل للتطبيق موجود في دليل المستخدم المرتبط لدينا
-https://docs.example/_doc/" + Appl.ApplicationName + "/" + Appl.ApplicationName + @"UserGuide_" + _appState.SelectedLanguage + @".pdf
+https://docs.example/_doc/" + Appl.ApplicationName + "/" + Appl.ApplicationName + @"UserGuide_" + Language + @".pdf
 ";
                 break;
 
@@ -456,7 +454,7 @@ _content/Shared/img/video_SharingTodo.gif
 
 注意
 应用的详细描述可在我们链接的用户手册中找到
-https://docs.example/_doc/" + Appl.ApplicationName + "/" + Appl.ApplicationName + @"UserGuide_" + _appState.SelectedLanguage + @".pdf
+https://docs.example/_doc/" + Appl.ApplicationName + "/" + Appl.ApplicationName + @"UserGuide_" + Language + @".pdf
 ";
                 break;
 
@@ -489,7 +487,7 @@ _content/Shared/img/video_SharingTodo.gif
 
 नोट
 एप्लिकेशन का विस्तृत विवरण हमारे लिंक किए गए यूज़र मैनुअल में मिल सकता है
-https://docs.example/_doc/" + Appl.ApplicationName + "/" + Appl.ApplicationName + @"UserGuide_" + _appState.SelectedLanguage + @".pdf
+https://docs.example/_doc/" + Appl.ApplicationName + "/" + Appl.ApplicationName + @"UserGuide_" + Language + @".pdf
 ";
                 break;
 
@@ -522,7 +520,7 @@ _content/Shared/img/video_SharingTodo.gif
 
 Nota
 Una descripción detallada de la aplicación se encuentra en nuestro manual de usuario vinculado
-https://docs.example/_doc/" + Appl.ApplicationName + "/" + Appl.ApplicationName + @"UserGuide_" + _appState.SelectedLanguage + @".pdf
+https://docs.example/_doc/" + Appl.ApplicationName + "/" + Appl.ApplicationName + @"UserGuide_" + Language + @".pdf
 ";
                 break;
 
@@ -555,7 +553,7 @@ _content/Shared/img/video_SharingTodo.gif
 
 Catatan
 Deskripsi rinci aplikasi dapat ditemukan di manual pengguna yang tertaut kami
-https://docs.example/_doc/" + Appl.ApplicationName + "/" + Appl.ApplicationName + @"UserGuide_" + _appState.SelectedLanguage + @".pdf
+https://docs.example/_doc/" + Appl.ApplicationName + "/" + Appl.ApplicationName + @"UserGuide_" + Language + @".pdf
 ";
                 break;
 
@@ -588,7 +586,7 @@ _content/Shared/img/video_SharingTodo.gif
 
 Nota
 Uma descrição detalhada do aplicativo está disponível em nosso manual do usuário vinculado
-https://docs.example/_doc/" + Appl.ApplicationName + "/" + Appl.ApplicationName + @"UserGuide_" + _appState.SelectedLanguage + @".pdf
+https://docs.example/_doc/" + Appl.ApplicationName + "/" + Appl.ApplicationName + @"UserGuide_" + Language + @".pdf
 ";
                 break;
 
@@ -623,7 +621,7 @@ _content/Shared/img/video_SharingTodo.gif
 
 Napomena
 Detaljan opis aplikacije nalazi se u našem povezanom korisničkom priručniku
-https://docs.example/_doc/" + Appl.ApplicationName + "/" + Appl.ApplicationName + @"UserGuide_" + _appState.SelectedLanguage + @".pdf
+https://docs.example/_doc/" + Appl.ApplicationName + "/" + Appl.ApplicationName + @"UserGuide_" + Language + @".pdf
 ";
                 break;
 
@@ -658,7 +656,7 @@ _content/Shared/img/video_SharingTodo.gif
 
 Напомена
 Детаљан опис апликације налази се у нашем повезаном корисничком приручнику
-https://docs.example/_doc/" + Appl.ApplicationName + "/" + Appl.ApplicationName + @"UserGuide_" + _appState.SelectedLanguage + @".pdf
+https://docs.example/_doc/" + Appl.ApplicationName + "/" + Appl.ApplicationName + @"UserGuide_" + Language + @".pdf
 ";
                 break;
         }
