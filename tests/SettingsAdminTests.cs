@@ -52,8 +52,10 @@ public class SettingsAdminTests : IDisposable
         var price = (await ctx.Services.GetRequiredService<ArticleLocationService>().SelectByArticle_UnixTS(article.UnixTS)).out_list!.Single();
         Assert.Equal((centre.UnixTS, 4.5), (price!.Location_UnixTS, price.Price));
 
+        // A stored link to a location that is no longer listed does not keep the edit dialog from opening.
+        await ctx.Services.GetRequiredService<ArticleLocationService>().Save(new ArticleLocationModel { Article_UnixTS = article.UnixTS, Location_UnixTS = "gone", Price = 1 });
         // The edit dialog opens with the stored links ticked; moving the article and repricing it rewrites them.
-        await page.Find("#items button[aria-label=Edit]").ClickAsync(new());
+        await page.Find("#items button[aria-label=Edit]").ClickAsync(new()).WaitAsync(TimeSpan.FromSeconds(5));
         Assert.True(Check("Centre").HasAttribute("checked"));
         await Check("Soups").ChangeAsync(new() { Value = false });
         await Check("Mains").ChangeAsync(new() { Value = true });

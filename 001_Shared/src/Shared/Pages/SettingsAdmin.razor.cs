@@ -272,13 +272,12 @@ public partial class SettingsAdmin: ComponentBase
                 {
                     // The display name is looked up in list_location, so LoadLocation must have
                     // filled it first. A stored row whose location is not in that list makes
-                    // FirstOrDefault return null. Reading DisplayName then throws, and the catch
-                    // below shows the generic message.
+                    // FirstOrDefault return null. The row is then kept with no display name.
                     list_addarticlelocation
                     .Add(new AddArticleLocationModel()
                     {
                         DisplayName = list_location
-                            .Where(x => x.UnixTS == item.Location_UnixTS).FirstOrDefault()!.DisplayName,
+                            .Where(x => x.UnixTS == item.Location_UnixTS).FirstOrDefault()?.DisplayName,
                         Price = item.Price,
                         ArticleStatus = item.ArticleStatus,
                         Location_UnixTS = item.Location_UnixTS,
@@ -370,6 +369,20 @@ public partial class SettingsAdmin: ComponentBase
                             }
                         }
                     }
+                    else
+                    {
+                        string err = (output != null) ? output.out_err : string.Empty;
+
+                        await MessageBoxService.ShowOkAsync(_appState.T("Error"), _appState.T(_appState.T("An unexpected error occurred." + (string.IsNullOrEmpty(err) ? "" : " " + _appState.T("Descrition") + ": " + err))));
+                        return;
+                    }
+                }
+                else
+                {
+                    string err = (output != null) ? output.out_err : string.Empty;
+
+                    await MessageBoxService.ShowOkAsync(_appState.T("Error"), _appState.T(_appState.T("An unexpected error occurred." + (string.IsNullOrEmpty(err) ? "" : " " + _appState.T("Descrition") + ": " + err))));
+                    return;
                 }
                 
                 // This reset runs after the article save succeeds. The lists are emptied so the
