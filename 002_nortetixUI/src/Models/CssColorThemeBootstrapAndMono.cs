@@ -254,7 +254,7 @@ namespace nortetix.UI.Models
     --bs-btn-color: var(--nortetix-color-light);
     --bs-btn-border-color: var(--nortetix-color-light);
     --bs-btn-hover-color: #000;
-    --bs-btn-color: #000;
+    --bs-btn-active-color: #000;
     --bs-btn-hover-bg: var(--nortetix-color-light);
     --bs-btn-active-bg: var(--nortetix-color-light);
     --bs-btn-active-shadow: inset 0 3px 5px rgba(0, 0, 0, 0.5), 0 0 10px var(--nortetix-color-light);
