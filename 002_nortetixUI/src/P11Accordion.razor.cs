@@ -76,12 +76,12 @@ namespace nortetix.UI
         /// <summary>
         /// Gets a unique ID for the accordion header element.
         /// </summary>
-        protected string HeaderId { get; set; } = Guid.NewGuid().ToString("N");
+        protected string HeaderId { get; set; } = $"header-{Guid.NewGuid():N}";
     
         /// <summary>
         /// Gets a unique ID for the accordion collapse element.
         /// </summary>
-        protected string CollapseId { get; set; } = Guid.NewGuid().ToString("N");
+        protected string CollapseId { get; set; } = $"collapse-{Guid.NewGuid():N}";
         
         /// <summary>
         /// Black is the default value, so it is treated as "not chosen" and the colour is derived
@@ -189,9 +189,9 @@ namespace nortetix.UI
         /// </summary>
         protected override void OnInitialized()
         {
-            // The initialisers already set both IDs to 32-character hex GUIDs, so these branches
-            // only run if a derived class clears them. Note that GUIDs formatted with "N" can
-            // begin with a digit; "#" + id is then an invalid CSS selector for data-bs-target.
+            // The initialisers already set both IDs to prefixed hex GUIDs, so these branches
+            // only run if a derived class clears them. The letter prefix keeps "#" + id a valid
+            // CSS selector for data-bs-target.
             if (string.IsNullOrEmpty(HeaderId))
                 HeaderId = $"header-{Guid.NewGuid():N}";
     
