@@ -298,10 +298,11 @@ namespace nortetix.UI
                 // --- 4. IconClass Validation ---
                 if (!string.IsNullOrEmpty(IconClass))
                 {
-                    // Matching is prefix-only and ignores case: "BI BI-save" passes, while
-                    // "bi-save" alone or "fa-solid fa-x" produce the warning.
+                    // Matching is prefix-only and ignores case: "BI BI-save" and "fa-solid fa-x" pass,
+                    // while "bi-save" alone produces the warning.
                     bool isBootstrapIcon = IconClass.StartsWith("bi bi-", StringComparison.OrdinalIgnoreCase);
-                    bool isFontAwesomeIcon = IconClass.StartsWith("fa ", StringComparison.OrdinalIgnoreCase);
+                    bool isFontAwesomeIcon = IconClass.StartsWith("fa ", StringComparison.OrdinalIgnoreCase)
+                        || IconClass.StartsWith("fa-", StringComparison.OrdinalIgnoreCase);
 
                     // This only adds a warning and does not block an unknown icon set; it still
                     // sets the error flag, which hides the button unless SkipValidation is true.
