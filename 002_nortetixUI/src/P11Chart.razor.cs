@@ -28,6 +28,7 @@ public class P11Chart : ComponentBase, IAsyncDisposable
     private string _configurationErrorMessage = string.Empty;
     private bool _isInitialized;
     private string? _lastRenderedType;
+    private string? _lastRenderedId;
 
     // 3. Referenz für JS-Interoperabilität (C# -> JS)
     private DotNetObjectReference<P11Chart>? _dotNetRef;
@@ -139,10 +140,10 @@ public class P11Chart : ComponentBase, IAsyncDisposable
     /// </summary>
     protected override async Task OnAfterRenderAsync(bool firstRender)
     {
-        // The first render only prepares. It registers, requests the engine and forces another
+        // The first render with a Config only prepares. It registers, requests the engine and forces another
         // render. The JS chart is created in the next branch on a later render, when the canvas
         // reference is captured and the engine is ready.
-        if (firstRender)
+        if (!_isVisibleInternal)
         {
             // --- INITIALIZATION PHASE (FIRST RENDER) ---
 
@@ -194,6 +195,7 @@ public class P11Chart : ComponentBase, IAsyncDisposable
                 // This is recorded before the init call so the later branch can compare it against
                 // Config.Type.
                 _lastRenderedType = Config.Type;
+                _lastRenderedId = stableId;
 
                 await UiUtilities.InitializeChartAsync(JSRuntime, _canvasReference, stableId, _dotNetRef, Config);
                 _isInitialized = true;
@@ -210,10 +212,15 @@ public class P11Chart : ComponentBase, IAsyncDisposable
         {
             // Check if the canvas context needs recreation due to type change (e.g. Pie -> Bar)
             var stableId = Config.ConfigId.ToString();
-            // A type change recreates the chart through the init call under the same id. Any other
-            // render only sends data.
-            if (_lastRenderedType != Config.Type)
+            // A type or id change recreates the chart through the init call, destroying a chart under
+            // a previous id first. Any other render only sends data.
+            if (_lastRenderedType != Config.Type || _lastRenderedId != stableId)
             {
+                if (_lastRenderedId != null && _lastRenderedId != stableId)
+                {
+                    await UiUtilities.DisposeChartAsync(JSRuntime, _lastRenderedId);
+                }
+                _lastRenderedId = stableId;
                 _lastRenderedType = Config.Type;
                 await UiUtilities.InitializeChartAsync(JSRuntime, _canvasReference, stableId, _dotNetRef, Config);
                 await EventState.LogDebugAsync(nameof(P11Chart), "Chart Type changed to {0}", Config.Type);
