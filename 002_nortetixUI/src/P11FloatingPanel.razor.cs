@@ -3,6 +3,7 @@ using Microsoft.AspNetCore.Components.Rendering;
 using Microsoft.AspNetCore.Components.Web;
 using Microsoft.JSInterop;
 using nortetix.UI.Services;
+using System.Globalization;
 using System.Text;
 
 namespace nortetix.UI;
@@ -202,8 +203,8 @@ public class P11FloatingPanel : ComponentBase, IAsyncDisposable
     /// </summary>
     private bool _jsInitializedForCurrentSession;   // Speichert, ob die JS-Session lebendig ist
     /// <summary>
-    /// Starts at 0 and is set only by ActivatePanel, so the inline style shows z-index 0 until the
-    /// panel is activated for the first time.
+    /// Starts at 0 and is set only by ActivatePanel; until the panel is activated for the first
+    /// time, the inline style uses ZIndex, or 0 when it is not set.
     /// </summary>
     protected int _zIndex;
     private double _currentTop;
@@ -560,11 +561,11 @@ public class P11FloatingPanel : ComponentBase, IAsyncDisposable
         // _currentWidth 0 with Width 400 gives "width: 400px".
         var styles = new List<string>
         {
-            $"top: {_currentTop}px",
-            $"left: {_currentLeft}px",
+            $"top: {_currentTop.ToString(CultureInfo.InvariantCulture)}px",
+            $"left: {_currentLeft.ToString(CultureInfo.InvariantCulture)}px",
             $"width: {(_currentWidth > 0 ? _currentWidth + "px" : (Width > 0 ? Width + "px" : "auto"))}",
             $"height: {(_currentHeight > 0 ? _currentHeight + "px" : (Height > 0 ? Height + "px" : "auto"))}",
-            $"z-index: {_zIndex}",
+            $"z-index: {(_zIndex > 0 ? _zIndex : (ZIndex ?? 0))}",
             "position: fixed",
             "background: white",
             "overflow: hidden"
