@@ -129,6 +129,9 @@ public class P11FontFamily : ComponentBase
             return;
         }
 
+        _hasConfigurationError = false;
+        _configurationErrorMessage = null;
+
         if (string.IsNullOrWhiteSpace(Value))
         {
             // A blank Value falls back to the CSS value of the first listed font, so the page gets
@@ -150,8 +153,8 @@ public class P11FontFamily : ComponentBase
     {
         base.OnInitialized();
 
-        // Error state is cleared only once at initialization; once OnParametersSet has set the
-        // flag, later parameter sets never clear it.
+        // Error state starts cleared at initialization; OnParametersSet clears it again whenever
+        // the font list is no longer empty.
         _hasConfigurationError = false;
         _configurationErrorMessage = null;
     }
