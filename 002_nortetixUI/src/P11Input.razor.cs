@@ -132,6 +132,7 @@ namespace nortetix.UI
         #region Fields
         private FieldIdentifier _fieldIdentifier; // To link with EditContext for validation
         private ValidationMessageStore _messageStore; // To store validation messages
+        private bool _hasParseError; // True while the entered text could not be parsed
         #endregion
 
         #region Methods
@@ -418,6 +419,7 @@ namespace nortetix.UI
 
             // Handle empty or null input
             _messageStore?.Clear(_fieldIdentifier);
+            _hasParseError = false;
 
             TValue? newTypedValue = default(TValue);
             bool parseSuccess = false;
@@ -477,7 +479,7 @@ namespace nortetix.UI
                 {
                     // Floating types also accept thousands separators and exponents, so with the
                     // en-US culture "1,234.5e2" parses to 123450.
-                    if (double.TryParse(inputValue, NumberStyles.Float | NumberStyles.AllowThousands, Culture, out double parsedDouble))
+                    if (double.TryParse(inputValue, NumberStyles.Float | NumberStyles.AllowThousands, _htmlInputType == "number" ? CultureInfo.InvariantCulture : Culture, out double parsedDouble))
                     {
                         newTypedValue = (TValue)(object)parsedDouble;
                         parseSuccess = true;
@@ -485,7 +487,7 @@ namespace nortetix.UI
                 }
                 else if (targetType == typeof(float))
                 {
-                    if (float.TryParse(inputValue, NumberStyles.Float | NumberStyles.AllowThousands, Culture, out float parsedFloat))
+                    if (float.TryParse(inputValue, NumberStyles.Float | NumberStyles.AllowThousands, _htmlInputType == "number" ? CultureInfo.InvariantCulture : Culture, out float parsedFloat))
                     {
                         newTypedValue = (TValue)(object)parsedFloat;
                         parseSuccess = true;
@@ -493,7 +495,7 @@ namespace nortetix.UI
                 }
                 else if (targetType == typeof(decimal))
                 {
-                    if (decimal.TryParse(inputValue, NumberStyles.Float | NumberStyles.AllowThousands, Culture, out decimal parsedDecimal))
+                    if (decimal.TryParse(inputValue, NumberStyles.Float | NumberStyles.AllowThousands, _htmlInputType == "number" ? CultureInfo.InvariantCulture : Culture, out decimal parsedDecimal))
                     {
                         newTypedValue = (TValue)(object)parsedDecimal;
                         parseSuccess = true;
@@ -572,6 +574,7 @@ namespace nortetix.UI
             {
                 // Provide user feedback for parsing failure
                 _currentValueAsString = inputValue; // Keep raw invalid input
+                _hasParseError = true;
 
                 // Add validation message manually if EditContext is available
                 if (EditContext != null && _fieldIdentifier.Model != null)
@@ -600,7 +603,7 @@ namespace nortetix.UI
                     if (_htmlInputType == "time") return ((DateTime)(object)value).ToString("HH:mm", CultureInfo.InvariantCulture);
                 }
                 // For numeric types, general will attempt to preserve precision for parsing back
-                return formattableValue.ToString(null, culture);
+                return formattableValue.ToString(null, _htmlInputType == "number" ? CultureInfo.InvariantCulture : culture);
             }
             return value.ToString() ?? string.Empty;
         }
@@ -664,9 +667,12 @@ namespace nortetix.UI
         // NEW: Event handlers for validation
         private void HandleValidationRequested(object sender, ValidationRequestedEventArgs e)
         {
-            // Clears every message in this store, including parse errors, when the whole form is
-            // validated.
-            _messageStore?.Clear(); // Clear all messages when full validation is requested
+            // Clears every message in this store when the whole form is validated, unless the
+            // entered text could not be parsed.
+            if (!_hasParseError)
+            {
+                _messageStore?.Clear(); // Clear all messages when full validation is requested
+            }
         }
 
         private void HandleFieldChanged(object sender, FieldChangedEventArgs e)
