@@ -88,7 +88,14 @@ namespace nortetix.UI
 
                     if (_jsInitializedForCurrentSession)
                     {
-                        await UiUtilities.ReleaseModal(JSRuntime, _instanceId);
+                        try
+                        {
+                            await UiUtilities.ReleaseModal(JSRuntime, _instanceId);
+                        }
+                        catch (Exception ex)
+                        {
+                            Console.WriteLine($"[P11MessageBox] JS Release failed: {ex.Message}");
+                        }
                         _jsInitializedForCurrentSession = false;
                     }
                 }
@@ -122,6 +129,23 @@ namespace nortetix.UI
         /// </summary>
         private async Task OnShowMessageBoxRequested(MessageBoxRequest request)
         {
+            if (_isVisibleInternal)
+            {
+                _isVisibleInternal = false;
+                EventStateService.UnregisterLayer(_currentLayerId);
+            }
+            if (_jsInitializedForCurrentSession)
+            {
+                try
+                {
+                    await UiUtilities.ReleaseModal(JSRuntime, _instanceId);
+                }
+                catch (Exception ex)
+                {
+                    Console.WriteLine($"[P11MessageBox] JS Release failed: {ex.Message}");
+                }
+            }
+
             _currentRequest = request;
             _currentLayerId = request.Id;
             _cssClassContent = request.CssClassContent;
