@@ -82,7 +82,8 @@ namespace nortetix.UI
         }
 
         protected string? ComputedAriaLabelledby =>
-            string.IsNullOrEmpty(AriaLabelledby) ? null : AriaLabelledby;
+            !string.IsNullOrEmpty(AriaLabelledby) ? AriaLabelledby
+            : !string.IsNullOrEmpty(Title) && string.IsNullOrEmpty(AriaLabel) ? $"{_id}-title" : null;
 
         /// <summary>
         /// aria-label is used only when no aria-labelledby is given, so the two are never both set.
@@ -318,8 +319,8 @@ namespace nortetix.UI
                 {
                     builder.OpenElement(25, "h5");
                     builder.AddAttribute(26, "class", "modal-title");
-                    // The title id is the caller's AriaLabelledby; with none given, no id is set
-                    // and the title labels nothing.
+                    // The title id is the caller's AriaLabelledby; with none given and no AriaLabel,
+                    // a generated id lets the title name the dialog.
                     builder.AddAttribute(27, "id", ComputedAriaLabelledby);
                     builder.AddContent(28, Title);
                     builder.CloseElement();
