@@ -68,6 +68,22 @@ namespace nortetix.UI
         /// </summary>
         private async Task HandleShowRequest(MsgBoxRequest request)
         {
+            if (_isVisibleInternal)
+            {
+                EventStateService.UnregisterLayer(_currentLayerId);
+            }
+            if (_jsInitialized)
+            {
+                try
+                {
+                    await UiUtilities.ReleaseModal(JSRuntime, _instanceId);
+                }
+                catch (Exception ex)
+                {
+                    Console.WriteLine($"[P11MsgBoxNative] JS Release failed: {ex.Message}");
+                }
+            }
+
             _currentRequest = request;
             _currentLayerId = request.Id;
             _isVisible = true;
@@ -144,7 +160,14 @@ namespace nortetix.UI
             // Clean up the Escape key.
             if (_jsInitialized)
             {
-                await UiUtilities.ReleaseModal(JSRuntime, _instanceId);
+                try
+                {
+                    await UiUtilities.ReleaseModal(JSRuntime, _instanceId);
+                }
+                catch (Exception ex)
+                {
+                    Console.WriteLine($"[P11MsgBoxNative] JS Release failed: {ex.Message}");
+                }
                 _jsInitialized = false;
             }
 
