@@ -264,6 +264,7 @@ namespace nortetix.UI
             __builder.AddAttribute(2, "tabindex", "-1");
             __builder.AddAttribute(3, "id", ElementId);
             __builder.AddAttribute(4, "aria-labelledby", ComputedAriaLabelledby);
+            __builder.AddAttribute(4, "aria-label", AriaLabel);
             __builder.AddMultipleAttributes(5, AdditionalAttributes);
             __builder.AddElementReferenceCapture(6, __value => { _offcanvasElementRef = __value; });
 
