@@ -27,6 +27,8 @@ namespace nortetix.UI
         {
             base.OnParametersSet(); // Good practice to call base method
 
+            Id ??= $"{Parent!.Name}-{Value?.ToString()?.ToLowerInvariant()}";
+
             // Reset error state
             _hasConfigurationError = false;
             _configurationErrorMessage = null;
