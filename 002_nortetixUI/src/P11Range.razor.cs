@@ -5,6 +5,7 @@ using System.Diagnostics.CodeAnalysis;
 using System.Globalization;
 using System.Linq;
 using System.Linq.Expressions;
+using System.Threading.Tasks;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Forms;
 
@@ -14,6 +15,7 @@ namespace nortetix.UI
     public partial class P11Range<TValue> : ComponentBase
     {
         private FieldIdentifier? _fieldIdentifier;
+        private bool _maxProvided;
 
         protected string _configurationErrorMessages = null!;
         protected bool _hasConfigurationError;
@@ -89,6 +91,12 @@ namespace nortetix.UI
 
         #region Life-cycle Events
 
+        public override Task SetParametersAsync(ParameterView parameters)
+        {
+            _maxProvided = parameters.TryGetValue<TValue>(nameof(Max), out _);
+            return base.SetParametersAsync(parameters);
+        }
+
         /// <summary>
         /// Runs after OnInitialized on first render, so the check sees the default Min and Max
         /// already filled in. It runs again on every parameter update, rebuilding the attribute
@@ -112,8 +120,8 @@ namespace nortetix.UI
                 Min = (TValue)GetDefaultMinForType(typeof(TValue))!;
             }
 
-            // A Max equal to default(TValue) is replaced. For int, Max="0" becomes 100.
-            if (EqualityComparer<TValue>.Default.Equals(Max, default!))
+            // A Max left unset is replaced. An explicit Max="0" is kept.
+            if (!_maxProvided && EqualityComparer<TValue>.Default.Equals(Max, default!))
             {
                 Max = (TValue)GetDefaultMaxForType(typeof(TValue))!;
             }
@@ -300,11 +308,10 @@ namespace nortetix.UI
                 parsedSuccessfully = false;
             }
 
-            // Value is assigned directly instead of going through CurrentValue.
+            // Value is assigned through CurrentValue so the EditContext is notified.
             if (parsedSuccessfully && !EqualityComparer<TValue>.Default.Equals(Value, parsedValue))
             {
-                Value = parsedValue;
-                _ = ValueChanged.InvokeAsync(Value);
+                CurrentValue = parsedValue;
             }
         }
 
