@@ -35,7 +35,7 @@ public class LibraryTests : BunitContext
     }
 
     [Fact]
-    public async Task MessageBox_input_dialog_returns_the_typed_text()
+    public async Task MessageBox_input_dialog_returns_the_typed_text_and_null_on_Cancel()
     {
         var cut = Render<P11MessageBox>();
         Task<string?> result = null!;
@@ -46,6 +46,10 @@ public class LibraryTests : BunitContext
         cut.FindAll("button").Single(b => b.TextContent == "Ok").Click();
 
         Assert.Equal("Table 7", await result.WaitAsync(TimeSpan.FromSeconds(5)));
+
+        await cut.InvokeAsync(() => { result = Services.GetRequiredService<IMessageBoxService>().InputAsync(title: "Table"); });
+        cut.FindAll("button").Single(b => b.TextContent == "Cancel").Click();
+        Assert.Null(await result.WaitAsync(TimeSpan.FromSeconds(5)));
     }
 
     [Fact]

@@ -82,9 +82,8 @@ public class MessageBoxService : IMessageBoxService
                     // first result reaches the caller, later ones are dropped.
                     if (resultFromMessageBox is TResult typedCustomResult)
                     {
-                        // A null result never matches this pattern, even for a nullable TResult,
-                        // so Cancel (null) falls through to the exception branch below unless a
-                        // MessageBoxResult arrives instead.
+                        // A null result never matches this pattern, even for a nullable TResult;
+                        // Cancel (null) is handled by the null branch below.
                         tcs.TrySetResult(typedCustomResult);
                     }
                     else if (resultFromMessageBox is MessageBoxResult mbResult)
@@ -101,6 +100,10 @@ public class MessageBoxService : IMessageBoxService
                             // Type mismatch or MessageBox set a default value
                             tcs.TrySetResult(default(TResult)!);
                         }
+                    }
+                    else if (resultFromMessageBox is null && default(TResult) is null)
+                    {
+                        tcs.TrySetResult(default(TResult)!);
                     }
                     else
                     {
@@ -373,8 +376,8 @@ public class MessageBoxService : IMessageBoxService
     /// <returns>A task containing the result from the input TextBox, null for Cancel.</returns>
     public Task<string?> InputAsync(string title = "Input", string? cssClassContent = null, string label = "User input", string description = "Confirm entry with OK", string defaultValue = "", string textOk = "Ok", string textCancel = "Cancel", InputLabelDisplayMode inputLabelDisplayMode = InputLabelDisplayMode.FloatingLabel, string cssClassInput = "p-1", string cssClassButtons = "d-flex w-100 gap-4 mt-4")
     {
-        // The input component reports null on Cancel, which the generic overload turns into a
-        // faulted task rather than a null result.
+        // The input component reports null on Cancel, which the generic overload passes on as a
+        // null result.
         return ShowAsync<string?>(
             content: (Action<string?> setResult) => builder =>
             {
@@ -418,7 +421,7 @@ public class MessageBoxService : IMessageBoxService
     /// <returns>A task containing the result from the input SelectBox, null for Cancel.</returns>
     public Task<string?> SelectAsync(List<string> valueList, string title = "Selection", string? cssClassContent = null, string label = "User selection", string placeholderText = "Select an item", string description = "Confirm selection with OK", string defaultSelection = "", string textOk = "Ok", string textCancel = "Cancel", bool labelVertical = false, string cssClassInput = "p-1", string cssClassButtons = "d-flex w-100 gap-4 mt-4")
     {
-        // Same result rules as InputAsync: a null from the component faults the returned task.
+        // Same result rules as InputAsync: a null from the component yields a null result.
         return ShowAsync<string?>(
             content: (Action<string?> setResult) => builder =>
             {
