@@ -143,7 +143,7 @@ https://www.microsoft.com/en-us/security/mobile-authenticator-app
 
 Note
 A detailed description of the application can be found in our linked user manual
-https://manuals.example/_doc/PROJECTAPPLICATIONNAME/PROJECTAPPLICATIONNAMEUserGuide_" + _appState.SelectedLanguage + @".pdf
+https://manuals.example/_doc/PROJECTAPPLICATIONNAME/PROJECTAPPLICATIONNAMEUserGuide_" + Language + @".pdf
 ";
                     break;
 
@@ -173,7 +173,7 @@ https://www.microsoft.com/en-us/security/mobile-authenticator-app
 
 Hinweis
 Eine detaillierte Beschreibung der Anwendung finden Sie in unserem verlinkten Benutzerhandbuch
-https://manuals.example/_doc/PROJECTAPPLICATIONNAME/PROJECTAPPLICATIONNAMEUserGuide_" + _appState.SelectedLanguage + @".pdf
+https://manuals.example/_doc/PROJECTAPPLICATIONNAME/PROJECTAPPLICATIONNAMEUserGuide_" + Language + @".pdf
 ";
                     break;
 
@@ -203,7 +203,7 @@ https://www.microsoft.com/en-us/security/mobile-authenticator-app
 
 Note
 Une description détaillée de l'application se trouve dans notre manuel utilisateur lié
-https://manuals.example/_doc/PROJECTAPPLICATIONNAME/PROJECTAPPLICATIONNAMEUserGuide_" + _appState.SelectedLanguage + @".pdf
+https://manuals.example/_doc/PROJECTAPPLICATIONNAME/PROJECTAPPLICATIONNAMEUserGuide_" + Language + @".pdf
 ";
                     break;
 
@@ -233,7 +233,7 @@ https://www.microsoft.com/en-us/security/mobile-authenticator-app
 
 Nota
 Una descrizione dettagliata dell'applicazione si trova nel nostro manuale utente collegato
-https://manuals.example/_doc/PROJECTAPPLICATIONNAME/PROJECTAPPLICATIONNAMEUserGuide_" + _appState.SelectedLanguage + @".pdf
+https://manuals.example/_doc/PROJECTAPPLICATIONNAME/PROJECTAPPLICATIONNAMEUserGuide_" + Language + @".pdf
 ";
                     break;
 
@@ -263,7 +263,7 @@ https://www.microsoft.com/en-us/security/mobile-authenticator-app
 
 ملاحظة
 وصف مفصل للتطبيق موجود في دليل المستخدم المرتبط لدينا
-https://manuals.example/_doc/PROJECTAPPLICATIONNAME/PROJECTAPPLICATIONNAMEUserGuide_" + _appState.SelectedLanguage + @".pdf
+https://manuals.example/_doc/PROJECTAPPLICATIONNAME/PROJECTAPPLICATIONNAMEUserGuide_" + Language + @".pdf
 ";
                     break;
 
@@ -293,7 +293,7 @@ https://www.microsoft.com/en-us/security/mobile-authenticator-app
 
 注意
 应用的详细说明可在我们链接的用户手册中找到
-https://manuals.example/_doc/PROJECTAPPLICATIONNAME/PROJECTAPPLICATIONNAMEUserGuide_" + _appState.SelectedLanguage + @".pdf
+https://manuals.example/_doc/PROJECTAPPLICATIONNAME/PROJECTAPPLICATIONNAMEUserGuide_" + Language + @".pdf
 ";
                     break;
 
@@ -323,7 +323,7 @@ https://www.microsoft.com/en-us/security/mobile-authenticator-app
 
 नोट
 एप्लिकेशन का विस्तृत विवरण हमारे लिंक किए गए यूजर मैनुअल में मिल सकता है
-https://manuals.example/_doc/PROJECTAPPLICATIONNAME/PROJECTAPPLICATIONNAMEUserGuide_" + _appState.SelectedLanguage + @".pdf
+https://manuals.example/_doc/PROJECTAPPLICATIONNAME/PROJECTAPPLICATIONNAMEUserGuide_" + Language + @".pdf
 ";
                     break;
 
@@ -353,7 +353,7 @@ https://www.microsoft.com/en-us/security/mobile-authenticator-app
 
 Nota
 Una descripción detallada de la aplicación se encuentra en nuestro manual de usuario vinculado
-https://manuals.example/_doc/PROJECTAPPLICATIONNAME/PROJECTAPPLICATIONNAMEUserGuide_" + _appState.SelectedLanguage + @".pdf
+https://manuals.example/_doc/PROJECTAPPLICATIONNAME/PROJECTAPPLICATIONNAMEUserGuide_" + Language + @".pdf
 ";
                     break;
 
@@ -383,7 +383,7 @@ https://www.microsoft.com/en-us/security/mobile-authenticator-app
 
 Catatan
 Deskripsi rinci aplikasi dapat ditemukan di manual pengguna yang tertaut kami
-https://manuals.example/_doc/PROJECTAPPLICATIONNAME/PROJECTAPPLICATIONNAMEUserGuide_" + _appState.SelectedLanguage + @".pdf
+https://manuals.example/_doc/PROJECTAPPLICATIONNAME/PROJECTAPPLICATIONNAMEUserGuide_" + Language + @".pdf
 ";
                     break;
 
@@ -413,7 +413,7 @@ https://www.microsoft.com/en-us/security/mobile-authenticator-app
 
 Nota
 Uma descrição detalhada do aplicativo está disponível em nosso manual do usuário vinculado
-https://manuals.example/_doc/PROJECTAPPLICATIONNAME/PROJECTAPPLICATIONNAMEUserGuide_" + _appState.SelectedLanguage + @".pdf
+https://manuals.example/_doc/PROJECTAPPLICATIONNAME/PROJECTAPPLICATIONNAMEUserGuide_" + Language + @".pdf
 ";
                     break;
 
@@ -443,7 +443,7 @@ https://www.microsoft.com/en-us/security/mobile-authenticator-app
 
 Napomena
 Detaljan opis aplikacije nalazi se u našem povezanom korisničkom priručniku
-https://manuals.example/_doc/PROJECTAPPLICATIONNAME/PROJECTAPPLICATIONNAMEUserGuide_" + _appState.SelectedLanguage + @".pdf
+https://manuals.example/_doc/PROJECTAPPLICATIONNAME/PROJECTAPPLICATIONNAMEUserGuide_" + Language + @".pdf
 ";
                     break;
 
@@ -473,7 +473,7 @@ https://www.microsoft.com/en-us/security/mobile-authenticator-app
 
 Напомена
 Детаљан опис апликације налази се у нашем повезаном корисничком приручнику
-https://manuals.example/_doc/PROJECTAPPLICATIONNAME/PROJECTAPPLICATIONNAMEUserGuide_" + _appState.SelectedLanguage + @".pdf
+https://manuals.example/_doc/PROJECTAPPLICATIONNAME/PROJECTAPPLICATIONNAMEUserGuide_" + Language + @".pdf
 ";
                     break;
             }

@@ -125,10 +125,8 @@ public class HelpAccount : ComponentBase
             // the same link prefix. A change to the help content has to be made in each language.
             // The ** and <b> markup is passed unchanged; pE.Pages.Help decides how it displays.
             case "EN":
-                // The manual link ends with _appState.SelectedLanguage, not with Language, so the
-                // two can differ when Language came from storage or from the "EN" fallback. With
-                // SelectedLanguage "FR" the last line reads "...UserGuide_FR.pdf" followed by CR
-                // LF. A null SelectedLanguage adds nothing, giving "...UserGuide_.pdf". The raw
+                // The manual link ends with Language. With Language "FR" the last line reads
+                // "...UserGuide_FR.pdf" followed by CR LF. The raw
                 // string strips the closing quotes' indentation from every line and keeps the
                 // blank first line as a leading line break. The literal has no line break after
                 // "UserGuide_", so the suffix joins the URL directly.
@@ -172,7 +170,7 @@ public class HelpAccount : ComponentBase
                        Note
                        A detailed description of the application can be found in our linked user manual
                        https://docs.example/_doc/PROJECTAPPLICATIONNAME/PROJECTAPPLICATIONNAMEUserGuide_
-                       """ + _appState.SelectedLanguage + ".pdf\r\n";
+                       """ + Language + ".pdf\r\n";
                 break;
             case "DE":
                 Body = """
@@ -215,7 +213,7 @@ public class HelpAccount : ComponentBase
                        Hinweis
                        Eine detaillierte Beschreibung der Anwendung finden Sie in unserem verlinkten Benutzerhandbuch
                        https://docs.example/_doc/PROJECTAPPLICATIONNAME/PROJECTAPPLICATIONNAMEUserGuide_
-                       """ + _appState.SelectedLanguage + ".pdf\r\n";
+                       """ + Language + ".pdf\r\n";
                 break;
             case "FR":
                 Body = """
@@ -258,7 +256,7 @@ public class HelpAccount : ComponentBase
                        Note
                        Une description détaillée de l'application se trouve dans notre manuel utilisateur lié
                        https://docs.example/_doc/PROJECTAPPLICATIONNAME/PROJECTAPPLICATIONNAMEUserGuide_
-                       """ + _appState.SelectedLanguage + ".pdf\r\n";
+                       """ + Language + ".pdf\r\n";
                 break;
             case "IT":
                 Body = """
@@ -301,7 +299,7 @@ public class HelpAccount : ComponentBase
                        Nota
                        Una descrizione dettagliata dell'applicazione si trova nel nostro manuale utente collegato
                        https://docs.example/_doc/PROJECTAPPLICATIONNAME/PROJECTAPPLICATIONNAMEUserGuide_
-                       """ + _appState.SelectedLanguage + ".pdf\r\n";
+                       """ + Language + ".pdf\r\n";
                 break;
             case "AR":
                 Body = """
@@ -344,7 +342,7 @@ public class HelpAccount : ComponentBase
                        ملاحظة
                        وصف مفصل للتطبيق موجود في دليل المستخدم المرتبط لدينا
                        https://docs.example/_doc/PROJECTAPPLICATIONNAME/PROJECTAPPLICATIONNAMEUserGuide_
-                       """ + _appState.SelectedLanguage + ".pdf\r\n";
+                       """ + Language + ".pdf\r\n";
                 break;
             case "ZH":
                 Body = """
@@ -387,7 +385,7 @@ public class HelpAccount : ComponentBase
                        注意
                        应用的详细描述可在我们链接的用户手册中找到
                        https://docs.example/_doc/PROJECTAPPLICATIONNAME/PROJECTAPPLICATIONNAMEUserGuide_
-                       """ + _appState.SelectedLanguage + ".pdf\r\n";
+                       """ + Language + ".pdf\r\n";
                 break;
             case "HI":
                 Body = """
@@ -430,7 +428,7 @@ public class HelpAccount : ComponentBase
                        नोट
                        एप्लिकेशन का विस्तृत विवरण हमारे लिंक किए गए उपयोगकर्ता मैनुअल में मिल सकता है
                        https://docs.example/_doc/PROJECTAPPLICATIONNAME/PROJECTAPPLICATIONNAMEUserGuide_
-                       """ + _appState.SelectedLanguage + ".pdf\r\n";
+                       """ + Language + ".pdf\r\n";
                 break;
             case "ES":
                 Body = """
@@ -473,7 +471,7 @@ public class HelpAccount : ComponentBase
                        Nota
                        Una descripción detallada de la aplicación se encuentra en nuestro manual de usuario vinculado
                        https://docs.example/_doc/PROJECTAPPLICATIONNAME/PROJECTAPPLICATIONNAMEUserGuide_
-                       """ + _appState.SelectedLanguage + ".pdf\r\n";
+                       """ + Language + ".pdf\r\n";
                 break;
             case "ID":
                 Body = """
@@ -516,7 +514,7 @@ public class HelpAccount : ComponentBase
                        Catatan
                        Deskripsi rinci aplikasi dapat ditemukan di manual pengguna yang tertaut kami
                        https://docs.example/_doc/PROJECTAPPLICATIONNAME/PROJECTAPPLICATIONNAMEUserGuide_
-                       """ + _appState.SelectedLanguage + ".pdf\r\n";
+                       """ + Language + ".pdf\r\n";
                 break;
             case "PT":
                 Body = """
@@ -559,7 +557,7 @@ public class HelpAccount : ComponentBase
                        Nota
                        Uma descrição detalhada do aplicativo está disponível em nosso manual do usuário vinculado
                        https://docs.example/_doc/PROJECTAPPLICATIONNAME/PROJECTAPPLICATIONNAMEUserGuide_
-                       """ + _appState.SelectedLanguage + ".pdf\r\n";
+                       """ + Language + ".pdf\r\n";
                 break;
             case "SRL":
                 Body = """
@@ -602,7 +600,7 @@ public class HelpAccount : ComponentBase
                        Napomena
                        Detaljan opis aplikacije nalazi se u našem povezanom korisničkom priručniku
                        https://docs.example/_doc/PROJECTAPPLICATIONNAME/PROJECTAPPLICATIONNAMEUserGuide_
-                       """ + _appState.SelectedLanguage + ".pdf\r\n";
+                       """ + Language + ".pdf\r\n";
                 break;
             case "SRC":
                 Body = """
@@ -645,7 +643,7 @@ public class HelpAccount : ComponentBase
                        Напомена
                        Детаљан опис апликације налази се у нашем повезаном корисничком приручнику
                        https://docs.example/_doc/PROJECTAPPLICATIONNAME/PROJECTAPPLICATIONNAMEUserGuide_
-                       """ + _appState.SelectedLanguage + ".pdf\r\n";
+                       """ + Language + ".pdf\r\n";
                 break;
             // No English fallback here; Body keeps whatever it held before.
             default:

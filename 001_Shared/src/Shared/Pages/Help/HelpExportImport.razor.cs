@@ -128,8 +128,7 @@ namespace Shared.Pages.Help
                 // first run.
                 case "EN":
                     // The guide link at the end of every body is built from
-                    // _appState.SelectedLanguage, not from Language. With the app state at "DE",
-                    // the link ends in "UserGuide_DE.pdf" whichever text is shown.
+                    // Language. With Language "DE", the link ends in "UserGuide_DE.pdf".
                     Body = @"
 1. Export/Import (Data Management):
 - The menu option <b>Export/Import</b> allows access to saved data via the export function or the loading of existing data into the application via the import function.
@@ -148,7 +147,7 @@ _content/Shared/img/video_Import.gif
 
 Note
 A detailed description of the application can be found in our linked user manual
-https://docs.example/_doc/PROJECTAPPLICATIONNAME/PROJECTAPPLICATIONNAMEUserGuide_" + _appState.SelectedLanguage + @".pdf
+https://docs.example/_doc/PROJECTAPPLICATIONNAME/PROJECTAPPLICATIONNAMEUserGuide_" + Language + @".pdf
 ";
                     break;
 
@@ -174,7 +173,7 @@ _content/Shared/img/video_Import.gif
 
 Hinweis
 Eine detaillierte Beschreibung der Anwendung finden Sie in unserem verlinkten Benutzerhandbuch
-https://docs.example/_doc/PROJECTAPPLICATIONNAME/PROJECTAPPLICATIONNAMEUserGuide_" + _appState.SelectedLanguage + @".pdf
+https://docs.example/_doc/PROJECTAPPLICATIONNAME/PROJECTAPPLICATIONNAMEUserGuide_" + Language + @".pdf
 ";
                     break;
 
@@ -197,7 +196,7 @@ _content/Shared/img/video_Import.gif
 
 Note
 Une description détaillée de l'application se trouve dans notre manuel utilisateur lié
-https://docs.example/_doc/PROJECTAPPLICATIONNAME/PROJECTAPPLICATIONNAMEUserGuide_" + _appState.SelectedLanguage + @".pdf
+https://docs.example/_doc/PROJECTAPPLICATIONNAME/PROJECTAPPLICATIONNAMEUserGuide_" + Language + @".pdf
 ";
                     break;
                 
@@ -220,7 +219,7 @@ _content/Shared/img/video_Import.gif
 
 Nota
 Una descrizione dettagliata dell'applicazione si trova nel nostro manuale utente collegato
-https://docs.example/_doc/PROJECTAPPLICATIONNAME/PROJECTAPPLICATIONNAMEUserGuide_" + _appState.SelectedLanguage + @".pdf
+https://docs.example/_doc/PROJECTAPPLICATIONNAME/PROJECTAPPLICATIONNAMEUserGuide_" + Language + @".pdf
 ";
                     break;
                 
@@ -243,7 +242,7 @@ _content/Shared/img/video_Import.gif
 
 ملاحظة
 وصف مفصل للتطبيق موجود في دليل المستخدم المرتبط لدينا
-https://docs.example/_doc/PROJECTAPPLICATIONNAME/PROJECTAPPLICATIONNAMEUserGuide_" + _appState.SelectedLanguage + @".pdf
+https://docs.example/_doc/PROJECTAPPLICATIONNAME/PROJECTAPPLICATIONNAMEUserGuide_" + Language + @".pdf
 ";
                     break;
                 
@@ -266,7 +265,7 @@ _content/Shared/img/video_Import.gif
 
 注意
 应用的详细描述可在我们链接的用户手册中找到
-https://docs.example/_doc/PROJECTAPPLICATIONNAME/PROJECTAPPLICATIONNAMEUserGuide_" + _appState.SelectedLanguage + @".pdf
+https://docs.example/_doc/PROJECTAPPLICATIONNAME/PROJECTAPPLICATIONNAMEUserGuide_" + Language + @".pdf
 ";
                     break;
                 
@@ -289,7 +288,7 @@ _content/Shared/img/video_Import.gif
 
 नोट
 एप्लिकेशन का विस्तृत विवरण हमारे लिंक किए गए यूज़र मैनुअल में मिल सकता है
-https://docs.example/_doc/PROJECTAPPLICATIONNAME/PROJECTAPPLICATIONNAMEUserGuide_" + _appState.SelectedLanguage + @".pdf
+https://docs.example/_doc/PROJECTAPPLICATIONNAME/PROJECTAPPLICATIONNAMEUserGuide_" + Language + @".pdf
 ";
                     break;
                 
@@ -312,7 +311,7 @@ _content/Shared/img/video_Import.gif
 
 Nota
 Una descripción detallada de la aplicación se encuentra en nuestro manual de usuario vinculado
-https://docs.example/_doc/PROJECTAPPLICATIONNAME/PROJECTAPPLICATIONNAMEUserGuide_" + _appState.SelectedLanguage + @".pdf
+https://docs.example/_doc/PROJECTAPPLICATIONNAME/PROJECTAPPLICATIONNAMEUserGuide_" + Language + @".pdf
 ";
                     break;
                 
@@ -335,7 +334,7 @@ _content/Shared/img/video_Import.gif
 
 Catatan
 Deskripsi rinci aplikasi dapat ditemukan di manual pengguna yang tertaut kami
-https://docs.example/_doc/PROJECTAPPLICATIONNAME/PROJECTAPPLICATIONNAMEUserGuide_" + _appState.SelectedLanguage + @".pdf
+https://docs.example/_doc/PROJECTAPPLICATIONNAME/PROJECTAPPLICATIONNAMEUserGuide_" + Language + @".pdf
 ";
                     break;
                 
@@ -358,7 +357,7 @@ _content/Shared/img/video_Import.gif
 
 Nota
 Uma descrição detalhada do aplicativo está disponível em nosso manual do usuário vinculado
-https://docs.example/_doc/PROJECTAPPLICATIONNAME/PROJECTAPPLICATIONNAMEUserGuide_" + _appState.SelectedLanguage + @".pdf
+https://docs.example/_doc/PROJECTAPPLICATIONNAME/PROJECTAPPLICATIONNAMEUserGuide_" + Language + @".pdf
 ";
                     break;
                 
@@ -383,7 +382,7 @@ _content/Shared/img/video_Import.gif
 
 Napomena
 Detaljan opis aplikacije nalazi se u našem povezanom korisničkom priručniku
-https://docs.example/_doc/PROJECTAPPLICATIONNAME/PROJECTAPPLICATIONNAMEUserGuide_" + _appState.SelectedLanguage + @".pdf
+https://docs.example/_doc/PROJECTAPPLICATIONNAME/PROJECTAPPLICATIONNAMEUserGuide_" + Language + @".pdf
 ";
                     break;
                 
@@ -406,7 +405,7 @@ _content/Shared/img/video_Import.gif
 
 Напомена
 Детаљан опис апликације налази се у нашем повезаном корисничком приручнику
-https://docs.example/_doc/PROJECTAPPLICATIONNAME/PROJECTAPPLICATIONNAMEUserGuide_" + _appState.SelectedLanguage + @".pdf
+https://docs.example/_doc/PROJECTAPPLICATIONNAME/PROJECTAPPLICATIONNAMEUserGuide_" + Language + @".pdf
 ";
                     break;
             }

@@ -117,11 +117,8 @@ namespace Shared.Pages.Help
                     // starts with an empty line. A double quote inside would have to be doubled;
                     // the option names use single quotes, which avoids that. The <b> tags are part
                     // of the text and must stay paired in every language. The manual link appends
-                    // _appState.SelectedLanguage, not Language, so the two can differ when
-                    // Language came from storage or the fallback. For example, Language "DE" with
-                    // SelectedLanguage "EN" gives German text and a link ending in
-                    // UserGuide_EN.pdf. An empty SelectedLanguage gives a link ending in
-                    // UserGuide_.pdf.
+                    // Language, so Language "DE" gives German text and a link ending in
+                    // UserGuide_DE.pdf.
                     Body =  @"
 1. Settings:
 - Under Settings, four central parameters of the app can be managed: Debug ID, Storage Allocation, Local 2FA PIN, and the number of loaded (locally displayed) datasets from the server.
@@ -156,7 +153,7 @@ namespace Shared.Pages.Help
 
 Note
 A detailed description of the application can be found in our linked user manual
-https://docs.example/_doc/PROJECTAPPLICATIONNAME/PROJECTAPPLICATIONNAMEUserGuide_" + _appState.SelectedLanguage + @".pdf
+https://docs.example/_doc/PROJECTAPPLICATIONNAME/PROJECTAPPLICATIONNAMEUserGuide_" + Language + @".pdf
 ";
                     break;   
                     
@@ -195,7 +192,7 @@ https://docs.example/_doc/PROJECTAPPLICATIONNAME/PROJECTAPPLICATIONNAMEUserGuide
 
 Hinweis
 Eine detaillierte Beschreibung der Anwendung finden Sie in unserem verlinkten Benutzerhandbuch
-https://docs.example/_doc/PROJECTAPPLICATIONNAME/PROJECTAPPLICATIONNAMEUserGuide_" + _appState.SelectedLanguage + @".pdf
+https://docs.example/_doc/PROJECTAPPLICATIONNAME/PROJECTAPPLICATIONNAMEUserGuide_" + Language + @".pdf
 ";
                     break;
                 
@@ -234,7 +231,7 @@ https://docs.example/_doc/PROJECTAPPLICATIONNAME/PROJECTAPPLICATIONNAMEUserGuide
 
 Note
 Une description détaillée de l'application se trouve dans notre manuel utilisateur lié
-https://docs.example/_doc/PROJECTAPPLICATIONNAME/PROJECTAPPLICATIONNAMEUserGuide_" + _appState.SelectedLanguage + @".pdf
+https://docs.example/_doc/PROJECTAPPLICATIONNAME/PROJECTAPPLICATIONNAMEUserGuide_" + Language + @".pdf
 ";
                     break;
 
@@ -273,7 +270,7 @@ https://docs.example/_doc/PROJECTAPPLICATIONNAME/PROJECTAPPLICATIONNAMEUserGuide
 
 Nota
 Una descrizione dettagliata dell'applicazione si trova nel nostro manuale utente collegato
-https://docs.example/_doc/PROJECTAPPLICATIONNAME/PROJECTAPPLICATIONNAMEUserGuide_" + _appState.SelectedLanguage + @".pdf
+https://docs.example/_doc/PROJECTAPPLICATIONNAME/PROJECTAPPLICATIONNAMEUserGuide_" + Language + @".pdf
 ";
                     break;
 
@@ -312,7 +309,7 @@ https://docs.example/_doc/PROJECTAPPLICATIONNAME/PROJECTAPPLICATIONNAMEUserGuide
 
 ملاحظة
 وصف مفصل للتطبيق موجود في دليل المستخدم المرتبط لدينا
-https://docs.example/_doc/PROJECTAPPLICATIONNAME/PROJECTAPPLICATIONNAMEUserGuide_" + _appState.SelectedLanguage + @".pdf
+https://docs.example/_doc/PROJECTAPPLICATIONNAME/PROJECTAPPLICATIONNAMEUserGuide_" + Language + @".pdf
 ";
                     break;
 
@@ -351,7 +348,7 @@ https://docs.example/_doc/PROJECTAPPLICATIONNAME/PROJECTAPPLICATIONNAMEUserGuide
 
 注意
 应用的详细描述可在我们链接的用户手册中找到
-https://docs.example/_doc/PROJECTAPPLICATIONNAME/PROJECTAPPLICATIONNAMEUserGuide_" + _appState.SelectedLanguage + @".pdf
+https://docs.example/_doc/PROJECTAPPLICATIONNAME/PROJECTAPPLICATIONNAMEUserGuide_" + Language + @".pdf
 ";
                     break;
 
@@ -390,7 +387,7 @@ https://docs.example/_doc/PROJECTAPPLICATIONNAME/PROJECTAPPLICATIONNAMEUserGuide
 
 नोट
 एप्लिकेशन का विस्तृत विवरण हमारे लिंक किए गए यूज़र मैनुअल में मिल सकता है
-https://docs.example/_doc/PROJECTAPPLICATIONNAME/PROJECTAPPLICATIONNAMEUserGuide_" + _appState.SelectedLanguage + @".pdf
+https://docs.example/_doc/PROJECTAPPLICATIONNAME/PROJECTAPPLICATIONNAMEUserGuide_" + Language + @".pdf
 ";
                     break;
 
@@ -429,7 +426,7 @@ https://docs.example/_doc/PROJECTAPPLICATIONNAME/PROJECTAPPLICATIONNAMEUserGuide
 
 Nota
 Una descripción detallada de la aplicación se encuentra en nuestro manual de usuario vinculado
-https://docs.example/_doc/PROJECTAPPLICATIONNAME/PROJECTAPPLICATIONNAMEUserGuide_" + _appState.SelectedLanguage + @".pdf
+https://docs.example/_doc/PROJECTAPPLICATIONNAME/PROJECTAPPLICATIONNAMEUserGuide_" + Language + @".pdf
 ";
                     break;
 
@@ -468,7 +465,7 @@ https://docs.example/_doc/PROJECTAPPLICATIONNAME/PROJECTAPPLICATIONNAMEUserGuide
 
 Catatan
 Deskripsi rinci aplikasi dapat ditemukan di manual pengguna yang tertaut kami
-https://docs.example/_doc/PROJECTAPPLICATIONNAME/PROJECTAPPLICATIONNAMEUserGuide_" + _appState.SelectedLanguage + @".pdf
+https://docs.example/_doc/PROJECTAPPLICATIONNAME/PROJECTAPPLICATIONNAMEUserGuide_" + Language + @".pdf
 ";
                     break;
 
@@ -507,7 +504,7 @@ https://docs.example/_doc/PROJECTAPPLICATIONNAME/PROJECTAPPLICATIONNAMEUserGuide
 
 Nota
 Uma descrição detalhada do aplicativo está disponível em nosso manual do usuário vinculado
-https://docs.example/_doc/PROJECTAPPLICATIONNAME/PROJECTAPPLICATIONNAMEUserGuide_" + _appState.SelectedLanguage + @".pdf
+https://docs.example/_doc/PROJECTAPPLICATIONNAME/PROJECTAPPLICATIONNAMEUserGuide_" + Language + @".pdf
 ";
                     break;
 
@@ -548,7 +545,7 @@ https://docs.example/_doc/PROJECTAPPLICATIONNAME/PROJECTAPPLICATIONNAMEUserGuide
 
 Napomena
 Detaljan opis aplikacije nalazi se u našem povezanom korisničkom priručniku
-https://docs.example/_doc/PROJECTAPPLICATIONNAME/PROJECTAPPLICATIONNAMEUserGuide_" + _appState.SelectedLanguage + @".pdf
+https://docs.example/_doc/PROJECTAPPLICATIONNAME/PROJECTAPPLICATIONNAMEUserGuide_" + Language + @".pdf
 ";
                     break;
 
@@ -589,7 +586,7 @@ https://docs.example/_doc/PROJECTAPPLICATIONNAME/PROJECTAPPLICATIONNAMEUserGuide
 
 Напомена
 Детаљан опис апликације налази се у нашем повезаном корисничком приручнику
-https://docs.example/_doc/PROJECTAPPLICATIONNAME/PROJECTAPPLICATIONNAMEUserGuide_" + _appState.SelectedLanguage + @".pdf
+https://docs.example/_doc/PROJECTAPPLICATIONNAME/PROJECTAPPLICATIONNAMEUserGuide_" + Language + @".pdf
 ";
                     break;
 

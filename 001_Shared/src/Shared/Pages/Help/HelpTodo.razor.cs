@@ -118,11 +118,8 @@ namespace Shared.Pages.Help
                 // one. A double quote inside them would have to be written twice; the texts quote
                 // with single quotes, which need no escaping.
                 case "EN":
-                    // The guide link suffix comes from _appState.SelectedLanguage, not from
-                    // Language. When the language came from storage or the EN fallback, the linked
-                    // file name can therefore differ from the language of the text shown. When
-                    // that property is null or empty the link ends in "UserGuide_.pdf". Every case
-                    // builds its link the same way.
+                    // The guide link suffix comes from Language, so the linked file name matches
+                    // the language of the text shown. Every case builds its link the same way.
                     this.Body = @"
 1. Creating a New To-Do Entry:
 - New To-Do entries are created using the button <b>'Add Todo'</b> in the top left of the menu bar.
@@ -154,7 +151,7 @@ _content/Shared/img/video_EditDeleteTodo.gif
 
 Note
 A detailed description of the application can be found in our linked user manual
-https://docs.example/_doc/PROJECTAPPLICATIONNAME/PROJECTAPPLICATIONNAMEUserGuide_" + this._appState.SelectedLanguage + @".pdf
+https://docs.example/_doc/PROJECTAPPLICATIONNAME/PROJECTAPPLICATIONNAMEUserGuide_" + this.Language + @".pdf
 ";
                     break;
                 case "DE":
@@ -189,7 +186,7 @@ _content/Shared/img/video_EditDeleteTodo.gif
 
 Hinweis
 Eine detaillierte Beschreibung der Anwendung finden Sie in unserem verlinkten Benutzerhandbuch
-https://docs.example/_doc/PROJECTAPPLICATIONNAME/PROJECTAPPLICATIONNAMEUserGuide_" + this._appState.SelectedLanguage + @".pdf
+https://docs.example/_doc/PROJECTAPPLICATIONNAME/PROJECTAPPLICATIONNAMEUserGuide_" + this.Language + @".pdf
 ";
                     break;
                 case "FR":
@@ -224,7 +221,7 @@ _content/Shared/img/video_EditDeleteTodo.gif
 
 Note
 Une description détaillée de l'application se trouve dans notre manuel utilisateur lié
-https://docs.example/_doc/PROJECTAPPLICATIONNAME/PROJECTAPPLICATIONNAMEUserGuide_" + this._appState.SelectedLanguage + @".pdf
+https://docs.example/_doc/PROJECTAPPLICATIONNAME/PROJECTAPPLICATIONNAMEUserGuide_" + this.Language + @".pdf
 ";
                     break;
                 case "IT":
@@ -259,7 +256,7 @@ _content/Shared/img/video_EditDeleteTodo.gif
 
 Nota
 Una descrizione dettagliata dell'applicazione si trova nel nostro manuale utente collegato
-https://docs.example/_doc/PROJECTAPPLICATIONNAME/PROJECTAPPLICATIONNAMEUserGuide_" + this._appState.SelectedLanguage + @".pdf
+https://docs.example/_doc/PROJECTAPPLICATIONNAME/PROJECTAPPLICATIONNAMEUserGuide_" + this.Language + @".pdf
 ";
                     break;
                 case "AR":
@@ -294,7 +291,7 @@ _content/Shared/img/video_EditDeleteTodo.gif
 
 ملاحظة
 وصف مفصل للتطبيق موجود في دليل المستخدم المرتبط لدينا
-https://docs.example/_doc/PROJECTAPPLICATIONNAME/PROJECTAPPLICATIONNAMEUserGuide_" + this._appState.SelectedLanguage + @".pdf
+https://docs.example/_doc/PROJECTAPPLICATIONNAME/PROJECTAPPLICATIONNAMEUserGuide_" + this.Language + @".pdf
 ";
                     break;
                 case "ZH":
@@ -329,7 +326,7 @@ _content/Shared/img/video_EditDeleteTodo.gif
 
 注意
 应用的详细描述可在我们链接的用户手册中找到
-https://docs.example/_doc/PROJECTAPPLICATIONNAME/PROJECTAPPLICATIONNAMEUserGuide_" + this._appState.SelectedLanguage + @".pdf
+https://docs.example/_doc/PROJECTAPPLICATIONNAME/PROJECTAPPLICATIONNAMEUserGuide_" + this.Language + @".pdf
 ";
                     break;
                 case "HI":
@@ -364,7 +361,7 @@ _content/Shared/img/video_EditDeleteTodo.gif
 
 नोट
 एप्लिकेशन का विस्तृत विवरण हमारे लिंक किए गए यूज़र मैनुअल में मिल सकता है
-https://docs.example/_doc/PROJECTAPPLICATIONNAME/PROJECTAPPLICATIONNAMEUserGuide_" + this._appState.SelectedLanguage + @".pdf
+https://docs.example/_doc/PROJECTAPPLICATIONNAME/PROJECTAPPLICATIONNAMEUserGuide_" + this.Language + @".pdf
 ";
                     break;
                 case "ES":
@@ -399,7 +396,7 @@ _content/Shared/img/video_EditDeleteTodo.gif
 
 Nota
 Una descripción detallada de la aplicación se encuentra en nuestro manual de usuario vinculado
-https://docs.example/_doc/PROJECTAPPLICATIONNAME/PROJECTAPPLICATIONNAMEUserGuide_" + this._appState.SelectedLanguage + @".pdf
+https://docs.example/_doc/PROJECTAPPLICATIONNAME/PROJECTAPPLICATIONNAMEUserGuide_" + this.Language + @".pdf
 ";
                     break;
                 case "ID":
@@ -434,7 +431,7 @@ _content/Shared/img/video_EditDeleteTodo.gif
 
 Catatan
 Deskripsi rinci aplikasi dapat ditemukan di manual pengguna yang tertaut kami
-https://docs.example/_doc/PROJECTAPPLICATIONNAME/PROJECTAPPLICATIONNAMEUserGuide_" + this._appState.SelectedLanguage + @".pdf
+https://docs.example/_doc/PROJECTAPPLICATIONNAME/PROJECTAPPLICATIONNAMEUserGuide_" + this.Language + @".pdf
 ";
                     break;
                 case "PT":
@@ -469,7 +466,7 @@ _content/Shared/img/video_EditDeleteTodo.gif
 
 Nota
 Uma descrição detalhada do aplicativo está disponível em nosso manual do usuário vinculado
-https://docs.example/_doc/PROJECTAPPLICATIONNAME/PROJECTAPPLICATIONNAMEUserGuide_" + this._appState.SelectedLanguage + @".pdf
+https://docs.example/_doc/PROJECTAPPLICATIONNAME/PROJECTAPPLICATIONNAMEUserGuide_" + this.Language + @".pdf
 ";
                     break;
                 // This case and the next carry the same text, one in Latin letters and one in
@@ -506,7 +503,7 @@ _content/Shared/img/video_EditDeleteTodo.gif
 
 Napomena
 Detaljan opis aplikacije nalazi se u našem povezanom korisničkom priručniku
-https://docs.example/_doc/PROJECTAPPLICATIONNAME/PROJECTAPPLICATIONNAMEUserGuide_" + this._appState.SelectedLanguage + @".pdf
+https://docs.example/_doc/PROJECTAPPLICATIONNAME/PROJECTAPPLICATIONNAMEUserGuide_" + this.Language + @".pdf
 ";
                     break;
                 case "SRC":
@@ -541,7 +538,7 @@ _content/Shared/img/video_EditDeleteTodo.gif
 
 Напомена
 Детаљан опис апликације налази се у нашем повезаном корисничком приручнику
-https://docs.example/_doc/PROJECTAPPLICATIONNAME/PROJECTAPPLICATIONNAMEUserGuide_" + this._appState.SelectedLanguage + @".pdf
+https://docs.example/_doc/PROJECTAPPLICATIONNAME/PROJECTAPPLICATIONNAMEUserGuide_" + this.Language + @".pdf
 ";
                     break;
             }
