@@ -68,7 +68,7 @@ public class LibraryTests : BunitContext
     public void Script_defines_every_p11Js_function_the_components_call()
     {
         string root = Path.GetDirectoryName(Path.GetDirectoryName(SourceFile()))!;
-        var names = Directory.GetFiles(Path.Combine(root, "002_nortetixUI", "src"), "*.cs", SearchOption.AllDirectories)
+        var names = Directory.GetFiles(Path.Combine(root, "nortetix.UI", "src"), "*.cs", SearchOption.AllDirectories)
             .SelectMany(f => Regex.Matches(File.ReadAllText(f), @"Invoke\w*(?:<[^>]*>)?\(\s*""(p11Js\.[\w.]+)""").Select(m => m.Groups[1].Value))
             .Distinct().ToList();
         Assert.True(names.Count > 30);
@@ -77,7 +77,7 @@ public class LibraryTests : BunitContext
         var node = new ProcessStartInfo("node") { RedirectStandardOutput = true, RedirectStandardError = true };
         node.ArgumentList.Add("-e");
         node.ArgumentList.Add("global.window = global; global.document = { addEventListener() {} };"
-            + $"require({JsonSerializer.Serialize(Path.Combine(root, "002_nortetixUI", "wwwroot", "js", "nortetix.js"))});"
+            + $"require({JsonSerializer.Serialize(Path.Combine(root, "nortetix.UI", "wwwroot", "js", "nortetix.js"))});"
             + $"for (const n of {JsonSerializer.Serialize(names)}) if (typeof n.split('.').reduce((o, k) => o && o[k], window) !== 'function') console.log(n);");
         using var process = Process.Start(node)!;
         string missing = process.StandardOutput.ReadToEnd() + process.StandardError.ReadToEnd();
