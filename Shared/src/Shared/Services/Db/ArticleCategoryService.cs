@@ -27,7 +27,7 @@ namespace Shared.Services.Db
         /// Returns an empty result with no error when the item is null or either link key is empty,
         /// so callers cannot tell a skipped save from a save that did nothing.
         /// </summary>
-        public async Task<ScalarModel> Save(ArticleCategoryModel item, STORAGE_LOCATION storagelocation = (STORAGE_LOCATION)0)
+        public async Task<ScalarModel> Save(ArticleCategoryModel item, STORAGE_LOCATION storagelocation = STORAGE_LOCATION.Master)
         {
             ScalarModel result = new ScalarModel();
             if (item == null || string.IsNullOrEmpty(item.Article_UnixTS) || string.IsNullOrEmpty(item.Category_UnixTS)) { return result; }

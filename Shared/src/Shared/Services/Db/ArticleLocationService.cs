@@ -25,7 +25,7 @@ namespace Shared.Services.Db
         /// Both the article key and the location key are required; without either one, an empty
         /// result comes back and nothing is sent.
         /// </summary>
-        public async Task<ScalarModel> Save(ArticleLocationModel item, STORAGE_LOCATION storagelocation = (STORAGE_LOCATION)0)
+        public async Task<ScalarModel> Save(ArticleLocationModel item, STORAGE_LOCATION storagelocation = STORAGE_LOCATION.Master)
         {
             ScalarModel result = new ScalarModel();
             if (item == null || string.IsNullOrEmpty(item.Article_UnixTS) || string.IsNullOrEmpty(item.Location_UnixTS)) { return result; }

@@ -21,7 +21,7 @@ namespace Shared.Services.Db
             _dam = dam;
         }
 
-        public async Task<ScalarModel> Save(ArticleModel item, STORAGE_LOCATION storagelocation = (STORAGE_LOCATION)0)
+        public async Task<ScalarModel> Save(ArticleModel item, STORAGE_LOCATION storagelocation = STORAGE_LOCATION.Master)
         {
             ScalarModel result = new ScalarModel();
             // Price_std is converted to text before the empty check, so for a numeric value this

@@ -22,7 +22,7 @@ namespace Shared.Services.Db
             _dam = dam;
         }
 
-        public async Task<ScalarModel> Save(AuthUsersExtendModel item, STORAGE_LOCATION storagelocation = (STORAGE_LOCATION)0)
+        public async Task<ScalarModel> Save(AuthUsersExtendModel item, STORAGE_LOCATION storagelocation = STORAGE_LOCATION.Master)
         {
             ScalarModel result = new ScalarModel();
             // A role is the only required field; the user link and the display name are sent as

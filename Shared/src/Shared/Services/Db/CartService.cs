@@ -21,7 +21,7 @@ namespace Shared.Services.Db
             _dam = dam;
         }
 
-        public async Task<ScalarModel> Save(CartModel item, STORAGE_LOCATION storagelocation = (STORAGE_LOCATION)0)
+        public async Task<ScalarModel> Save(CartModel item, STORAGE_LOCATION storagelocation = STORAGE_LOCATION.Master)
         {
             ScalarModel result = new ScalarModel();
             // A cart line must point to an article at a location; without that, an empty result is
@@ -119,7 +119,7 @@ namespace Shared.Services.Db
         /// Sets only the status of the cart line named by Int__Cart_UnixTS; the other fields keep
         /// their values.
         /// </summary>
-        public async Task<ScalarModel> UpdateCartStatus(OrdersCartModel item, STORAGE_LOCATION storagelocation = (STORAGE_LOCATION)0)
+        public async Task<ScalarModel> UpdateCartStatus(OrdersCartModel item, STORAGE_LOCATION storagelocation = STORAGE_LOCATION.Master)
         {
             ScalarModel result = new ScalarModel();
             if (item == null) { return result; }
