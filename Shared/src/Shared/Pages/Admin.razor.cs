@@ -665,7 +665,7 @@ public class Admin : ComponentBase
         if (list_userRole != null)
         {
             builder.OpenComponent<P11Table<AuthUsersExtendModel>>(7);
-            builder.AddAttribute(8, "Items", (IEnumerable<AuthUsersExtendModel>)list_userRole);
+            builder.AddAttribute(8, "Items", list_userRole);
             builder.AddAttribute(9, "IsStriped", true);
             builder.AddAttribute(10, "IsHoverable", true);
             builder.AddAttribute(11, "IsBordered", false);
