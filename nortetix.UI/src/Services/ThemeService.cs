@@ -261,7 +261,7 @@ button, input, textarea, select, option,
     /// When the styles are used they must be placed in the DOM with the given selector.
     /// </summary>
     /// <param name="scopeName">The name of the scope (e.g. "auth-switch", "dashboard")</param>
-    /// <param name="variables">Dictionary of CSS variables (name without --nortetix- prefix, value with CSS syntax)</param>
+    /// <param name="variables">Dictionary of CSS variables (full property name as written in CSS, e.g. --nortetix-x or font-size; value with CSS syntax)</param>
     /// <remarks>This service belongs to the open standard framework. 
     /// The service does not perform validity checks on the values read from databases and/or files.</remarks>
     public void SetScopedVariables(string scopeName, Dictionary<string, string> variables)
