@@ -81,24 +81,7 @@ namespace nortetix.UI
             // second call only hides and reports again.
             _unifiedResultSetterAsync = async (result) =>
             {
-                if (_isVisibleInternal)
-                {
-                    _isVisibleInternal = false;
-                    EventStateService.UnregisterLayer(_currentLayerId);
-
-                    if (_jsInitializedForCurrentSession)
-                    {
-                        try
-                        {
-                            await UiUtilities.ReleaseModal(JSRuntime, _instanceId);
-                        }
-                        catch (Exception ex)
-                        {
-                            Console.WriteLine($"[P11MessageBox] JS Release failed: {ex.Message}");
-                        }
-                        _jsInitializedForCurrentSession = false;
-                    }
-                }
+                await ReleaseLayerAsync();
 
                 _isVisible = false;
 
@@ -124,16 +107,15 @@ namespace nortetix.UI
         }
 
         /// <summary>
-        /// A new request overwrites any dialog still showing; the earlier request's result callback
-        /// is then never invoked by this component.
+        /// Drops the shown box's layer and its JS focus trap; the trap is only set up while the
+        /// layer is registered. A failed JS release is logged and does not stop the caller.
         /// </summary>
-        private async Task OnShowMessageBoxRequested(MessageBoxRequest request)
+        private async Task ReleaseLayerAsync()
         {
-            if (_isVisibleInternal)
-            {
-                _isVisibleInternal = false;
-                EventStateService.UnregisterLayer(_currentLayerId);
-            }
+            if (!_isVisibleInternal) return;
+            _isVisibleInternal = false;
+            EventStateService.UnregisterLayer(_currentLayerId);
+
             if (_jsInitializedForCurrentSession)
             {
                 try
@@ -144,7 +126,17 @@ namespace nortetix.UI
                 {
                     Console.WriteLine($"[P11MessageBox] JS Release failed: {ex.Message}");
                 }
+                _jsInitializedForCurrentSession = false;
             }
+        }
+
+        /// <summary>
+        /// A new request overwrites any dialog still showing; the earlier request's result callback
+        /// is then never invoked by this component.
+        /// </summary>
+        private async Task OnShowMessageBoxRequested(MessageBoxRequest request)
+        {
+            await ReleaseLayerAsync();
 
             _currentRequest = request;
             _currentLayerId = request.Id;

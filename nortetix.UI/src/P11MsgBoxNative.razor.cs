@@ -72,17 +72,7 @@ namespace nortetix.UI
             {
                 EventStateService.UnregisterLayer(_currentLayerId);
             }
-            if (_jsInitialized)
-            {
-                try
-                {
-                    await UiUtilities.ReleaseModal(JSRuntime, _instanceId);
-                }
-                catch (Exception ex)
-                {
-                    Console.WriteLine($"[P11MsgBoxNative] JS Release failed: {ex.Message}");
-                }
-            }
+            await ReleaseJsAsync();
 
             _currentRequest = request;
             _currentLayerId = request.Id;
@@ -144,6 +134,24 @@ namespace nortetix.UI
 
         #region Close
 
+        /// <summary>
+        /// Releases the shown box's JS focus trap and Escape key; a failed release is logged and
+        /// does not stop the caller.
+        /// </summary>
+        private async Task ReleaseJsAsync()
+        {
+            if (!_jsInitialized) return;
+            try
+            {
+                await UiUtilities.ReleaseModal(JSRuntime, _instanceId);
+            }
+            catch (Exception ex)
+            {
+                Console.WriteLine($"[P11MsgBoxNative] JS Release failed: {ex.Message}");
+            }
+            _jsInitialized = false;
+        }
+
         private async Task CloseAsync(object? result)
         {
             // Guards against a second close, for example a backdrop click racing the back
@@ -158,18 +166,7 @@ namespace nortetix.UI
             EventStateService.UnregisterLayer(_currentLayerId);
 
             // Clean up the Escape key.
-            if (_jsInitialized)
-            {
-                try
-                {
-                    await UiUtilities.ReleaseModal(JSRuntime, _instanceId);
-                }
-                catch (Exception ex)
-                {
-                    Console.WriteLine($"[P11MsgBoxNative] JS Release failed: {ex.Message}");
-                }
-                _jsInitialized = false;
-            }
+            await ReleaseJsAsync();
 
             // Execute callback.
             var callback = _currentRequest?.OnResult;
