@@ -115,6 +115,9 @@ namespace nortetix.UI
         protected string _currentValueAsString = string.Empty;
         // For dynamic input type, this field might be set once or derived from InputType parameter
         protected string _htmlInputType = "text";
+        // A number input's value is written with a decimal point whatever the culture, so it is read and
+        // written with the invariant culture; every other type uses Culture.
+        private CultureInfo NumberCulture => _htmlInputType == "number" ? CultureInfo.InvariantCulture : Culture;
         protected StringBuilder _configurationErrorMessages = new StringBuilder();
         /// <summary>
         /// Derived from the buffer length, so clearing the buffer also hides the configuration
@@ -187,7 +190,7 @@ namespace nortetix.UI
             // Format the value to string for display.
             // This is now done in OnParametersSet to ensure _currentValueAsString is always up-to-date
             // with the 'Value' parameter, even if the component re-renders without user input.
-            _currentValueAsString = FormatValueToString(Value, Culture);
+            _currentValueAsString = FormatValueToString(Value, NumberCulture);
 
             // --- NEW LOGIC FOR INPUTCLASSES ---
             // Start with the base class for Bootstrap input fields
@@ -479,7 +482,7 @@ namespace nortetix.UI
                 {
                     // Floating types also accept thousands separators and exponents, so with the
                     // en-US culture "1,234.5e2" parses to 123450.
-                    if (double.TryParse(inputValue, NumberStyles.Float | NumberStyles.AllowThousands, _htmlInputType == "number" ? CultureInfo.InvariantCulture : Culture, out double parsedDouble))
+                    if (double.TryParse(inputValue, NumberStyles.Float | NumberStyles.AllowThousands, NumberCulture, out double parsedDouble))
                     {
                         newTypedValue = (TValue)(object)parsedDouble;
                         parseSuccess = true;
@@ -487,7 +490,7 @@ namespace nortetix.UI
                 }
                 else if (targetType == typeof(float))
                 {
-                    if (float.TryParse(inputValue, NumberStyles.Float | NumberStyles.AllowThousands, _htmlInputType == "number" ? CultureInfo.InvariantCulture : Culture, out float parsedFloat))
+                    if (float.TryParse(inputValue, NumberStyles.Float | NumberStyles.AllowThousands, NumberCulture, out float parsedFloat))
                     {
                         newTypedValue = (TValue)(object)parsedFloat;
                         parseSuccess = true;
@@ -495,7 +498,7 @@ namespace nortetix.UI
                 }
                 else if (targetType == typeof(decimal))
                 {
-                    if (decimal.TryParse(inputValue, NumberStyles.Float | NumberStyles.AllowThousands, _htmlInputType == "number" ? CultureInfo.InvariantCulture : Culture, out decimal parsedDecimal))
+                    if (decimal.TryParse(inputValue, NumberStyles.Float | NumberStyles.AllowThousands, NumberCulture, out decimal parsedDecimal))
                     {
                         newTypedValue = (TValue)(object)parsedDecimal;
                         parseSuccess = true;
@@ -567,7 +570,7 @@ namespace nortetix.UI
                 }
                 // Rewrites the displayed text from the parsed value, so with the en-US culture
                 // "1,000" is shown as "1000" once it parses as an int.
-                _currentValueAsString = FormatValueToString(Value, Culture);
+                _currentValueAsString = FormatValueToString(Value, NumberCulture);
                 EditContext?.NotifyFieldChanged(_fieldIdentifier); // Notify the EditContext that the field changed, which triggers validation
             }
             else
@@ -603,7 +606,7 @@ namespace nortetix.UI
                     if (_htmlInputType == "time") return ((DateTime)(object)value).ToString("HH:mm", CultureInfo.InvariantCulture);
                 }
                 // For numeric types, general will attempt to preserve precision for parsing back
-                return formattableValue.ToString(null, _htmlInputType == "number" ? CultureInfo.InvariantCulture : culture);
+                return formattableValue.ToString(null, culture);
             }
             return value.ToString() ?? string.Empty;
         }
