@@ -1,6 +1,7 @@
 using Bunit;
 using Microsoft.AspNetCore.Components;
 using Microsoft.Extensions.DependencyInjection;
+using Microsoft.JSInterop;
 using nortetix.UI;
 using nortetix.UI.Models;
 using nortetix.UI.Services;
@@ -83,6 +84,10 @@ public class LibraryComponentTests : BunitContext
         Assert.Equal(4, portions);
         Assert.Equal("4", cut.Find("output").TextContent);
         Assert.Empty(cut.FindAll(".alert"));
+
+        // Without a Step the slider takes the browser's own; a Step of 0 is an error.
+        Assert.Empty(Render<P11Range<int>>(ps => ps.Add(p => p.Label, "Portions")).FindAll(".alert"));
+        Assert.Contains("'Step' value (0)", Render<P11Range<int>>(ps => ps.Add(p => p.Step, 0)).Find(".alert").TextContent);
     }
 
     [Fact]
@@ -235,6 +240,38 @@ public class LibraryComponentTests : BunitContext
         await Until(() => eventState.IsLayerRegistered(id));
         await cut.InvokeAsync(() => eventState.TryCloseTopLayerAsync());
         Assert.Equal(2, closed);
+
+        // The script's ready signal registers the swipe again with the same reference, which goes
+        // with the page.
+        await cut.InvokeAsync(eventState.NotifyJsReady);
+        var refs = JSInterop.Invocations["p11Js.PageNative.initPageSwipe"].Select(i => i.Arguments[2]).ToList();
+        Assert.Equal(2, refs.Count);
+        Assert.Same(refs[0], refs[1]);
+        await DisposeComponentsAsync();
+        Assert.Throws<ObjectDisposedException>(() => ((DotNetObjectReference<P11PageNative>)refs[0]!).Value);
+    }
+
+    [Fact]
+    public async Task Modal_closes_on_Escape_and_traps_again_after_a_failed_release()
+    {
+        var id = Guid.NewGuid();
+        bool visible = true;
+        JSInterop.SetupVoid("p11Js.Modal.releaseModal", _ => true).SetException(new JSException("released already"));
+        var cut = Render<P11Modal>(ps => ps
+            .Add(p => p.Id, id)
+            .Add(p => p.Title, "Accept order")
+            .Add(p => p.BodyContent, "<p>Table 7</p>")
+            .Add(p => p.Visible, visible)
+            .Add(p => p.VisibleChanged, v => visible = v));
+        cut.WaitForAssertion(() => JSInterop.VerifyInvoke("p11Js.Modal.focusModalAndTrap"));
+
+        // Escape in the browser calls the modal through the reference it handed the script.
+        var modal = Assert.IsType<DotNetObjectReference<P11Modal>>(JSInterop.VerifyInvoke("p11Js.Modal.focusModalAndTrap").Arguments.Last());
+        await cut.InvokeAsync(modal.Value.HandleEscapeKey);
+        Assert.False(visible);
+
+        cut.Render(ps => ps.Add(p => p.Visible, visible = true));
+        cut.WaitForAssertion(() => JSInterop.VerifyInvoke("p11Js.Modal.focusModalAndTrap", 2));
     }
 
     [Fact]
@@ -404,6 +441,31 @@ public class LibraryComponentTests : BunitContext
     }
 
     [Fact]
+    public async Task Carousel_unit_on_the_master_ticks_starts_no_timer_of_its_own_on_a_manual_step()
+    {
+        int moves = 0;
+        var cut = Render<P11Carousel<Slide>>(ps => ps
+            .Add(p => p.Type, P11CarouselType.Slider)
+            .Add(p => p.Interval, 60000)
+            .Add(p => p.ChildContent, b =>
+            {
+                b.OpenComponent<P11CarouselItem<Slide>>(0);
+                b.AddAttribute(1, "Items", new List<Slide> { new("Soup", "Starters", ""), new("Pizza", "Mains", ""), new("Cake", "Desserts", "") });
+                b.AddAttribute(2, "Interval", 20);
+                b.AddAttribute(3, "AsyncRandom", 0.0);
+                b.AddAttribute(4, "OnIndexChanged", EventCallback.Factory.Create<int>(this, () => moves++));
+                b.CloseComponent();
+            }));
+        var unit = cut.FindComponent<P11CarouselItem<Slide>>().Instance;
+
+        await cut.InvokeAsync(unit.Next);
+        await cut.InvokeAsync(unit.Previous);
+        await Task.Delay(300);
+
+        Assert.Equal(2, moves);
+    }
+
+    [Fact]
     public async Task Carousel_alt_moves_by_its_arrows_and_indicators()
     {
         var cut = Render<P11Carousel_alt<string>>(ps => ps
@@ -437,5 +499,26 @@ public class LibraryComponentTests : BunitContext
         await Task.Delay(200);
 
         Assert.Equal("Pizza", cut.Find(".nortetix-slide.nortetix-active").TextContent.Trim());
+    }
+
+    [Fact]
+    public void ButtonRadio_icon_option_named_by_its_Title_renders_its_button_with_its_id()
+    {
+        var cut = Render<P11ButtonRadio<string>>(ps => ps
+            .Add(p => p.Name, "size")
+            .Add(p => p.Value, "small")
+            .Add(p => p.ChildContent, b =>
+            {
+                b.OpenComponent<P11ButtonRadioOption<string>>(0);
+                b.AddAttribute(1, "Value", "Large");
+                b.AddAttribute(2, "IconClass", "bi bi-cup-hot");
+                b.AddAttribute(3, "Title", "Large");
+                b.CloseComponent();
+            }));
+
+        var button = cut.Find("button[role=radio]");
+        Assert.Equal("size-large", button.Id);
+        Assert.Equal("Large", button.GetAttribute("aria-label"));
+        Assert.False(button.HasAttribute("disabled"));
     }
 }

@@ -172,10 +172,11 @@ public class P11ButtonRadioOption<TValue> : ComponentBase
             sb.AppendLine("P11ButtonRadioOption Configuration Error: The option has no visible content (Text/Icon) and no description for screen readers ('AriaLabel' or 'Title'). Please provide content or an accessible label.");
         }
 
-        // ⚠️ Rule 2: Icon only -> AriaLabel/Title is strongly recommended (accessibility integrity)
-        if (!hasText && hasIcon && string.IsNullOrEmpty(AriaLabel))
+        // ⚠️ Rule 2: Icon only -> AriaLabel/Title is strongly recommended (accessibility integrity);
+        // the button falls back to Title for its aria-label.
+        if (!hasText && hasIcon && !hasAriaLabelOrTitle)
         {
-            sb.AppendLine("P11ButtonRadioOption Configuration Warning: This is an icon-only option without visible text. The 'AriaLabel' parameter is strongly recommended for accessibility.");
+            sb.AppendLine("P11ButtonRadioOption Configuration Warning: This is an icon-only option without visible text. The 'AriaLabel' or 'Title' parameter is strongly recommended for accessibility.");
         }
 
         // Rule 1 needs no icon and rule 2 needs an icon, so at most one message is ever collected.
@@ -341,6 +342,7 @@ public class P11ButtonRadioOption<TValue> : ComponentBase
         // out.
         builder.AddAttribute(7, "aria-label", string.IsNullOrEmpty(AriaLabel) ? Title : AriaLabel);
         builder.AddAttribute(8, "title", Title);
+        builder.AddAttribute(17, "id", Id);
         // These are added after the fixed attributes, so a captured attribute with the same name,
         // such as class or title, replaces the component's value.
         builder.AddMultipleAttributes(9, AdditionalAttributes);

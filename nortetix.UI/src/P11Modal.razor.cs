@@ -55,6 +55,7 @@ namespace nortetix.UI
         private bool _isVisibleInternal;
         protected ElementReference _ref;
         private bool _jsInitializedForCurrentSession = false;
+        private DotNetObjectReference<P11Modal>? _dotNetRef;
         protected StringBuilder _configurationErrorMessages = new();
         /// <summary>
         /// Any validation message switches the developer alert on at the next render.
@@ -153,7 +154,9 @@ namespace nortetix.UI
                     // vollständig abschließen lässt, bevor wir den ElementReference im JS-Interop anfassen.
                     await Task.Yield();
 
-                    await UiUtilities.FocusModalAndTrapAsync(JSRuntime, _ref, _id.ToString(), RestoreFocusId, PreventScroll, CloseOnOutsideClick);
+                    // The reference lets the script call HandleEscapeKey on this modal.
+                    _dotNetRef ??= DotNetObjectReference.Create(this);
+                    await UiUtilities.FocusModalAndTrapAsync(JSRuntime, _ref, _id.ToString(), RestoreFocusId, PreventScroll, CloseOnOutsideClick, _dotNetRef);
                     await EventStateService.LogDebugAsync("P11Modal", "JS Focus Trap success. ID: {0}", _id);
                 }
                 catch (Exception ex)
@@ -196,11 +199,12 @@ namespace nortetix.UI
             try
             {
                 // JS release runs only when the trap was installed; a release failure is logged
-                // and closing continues.
+                // and closing continues. The flag is cleared first, so a failed release does not
+                // keep the next opening from installing the trap again.
                 if (_jsInitializedForCurrentSession)
                 {
-                    await UiUtilities.ReleaseModalAsync(JSRuntime, _id.ToString());
                     _jsInitializedForCurrentSession = false;
+                    await UiUtilities.ReleaseModalAsync(JSRuntime, _id.ToString());
                 }
             }
             catch (Exception ex)
@@ -270,6 +274,7 @@ namespace nortetix.UI
             finally
             {
                 _isVisibleInternal = false;
+                _dotNetRef?.Dispose();
             }
         }
 

@@ -24,6 +24,10 @@ public partial class P11PageNative : ComponentBase, IAsyncDisposable
     /// and dispose call ReleasePageSwipeAsync.
     /// </summary>
     private bool _jsInitializedForCurrentSession = false; // Lokaler Status-Flag für Dispose
+    /// <summary>
+    /// One reference for every swipe registration of this page; disposed in DisposeAsync.
+    /// </summary>
+    private DotNetObjectReference<P11PageNative>? _dotNetRef;
 
     [Parameter] public string? Title { get; set; }
     [Parameter] public RenderFragment? HeaderContent { get; set; }
@@ -91,8 +95,8 @@ public partial class P11PageNative : ComponentBase, IAsyncDisposable
             _jsInitializedForCurrentSession = true; // Merken, dass wir Listener angehängt haben
             // Without an Id this registers Guid.Empty, which PerformValidation reports.
             EventStateService.RegisterLayer(_id, UiLayerType.P11PageNative);
-            var objRef = DotNetObjectReference.Create(this);
-            await UiUtilities.InitPageSwipeAsync(JSRuntime, _ref, _id.ToString(), objRef);
+            _dotNetRef ??= DotNetObjectReference.Create(this);
+            await UiUtilities.InitPageSwipeAsync(JSRuntime, _ref, _id.ToString(), _dotNetRef);
             
             await EventStateService.LogDebugAsync("PageNative", "InitPageSwipeAsync");
         }
@@ -178,6 +182,7 @@ public partial class P11PageNative : ComponentBase, IAsyncDisposable
         finally
         {
             _jsInitializedForCurrentSession = false;
+            _dotNetRef?.Dispose();
         }
     }
 }

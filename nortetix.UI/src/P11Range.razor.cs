@@ -16,6 +16,7 @@ namespace nortetix.UI
     {
         private FieldIdentifier? _fieldIdentifier;
         private bool _maxProvided;
+        private bool _stepProvided;
 
         protected string _configurationErrorMessages = null!;
         protected bool _hasConfigurationError;
@@ -94,6 +95,7 @@ namespace nortetix.UI
         public override Task SetParametersAsync(ParameterView parameters)
         {
             _maxProvided = parameters.TryGetValue<TValue>(nameof(Max), out _);
+            _stepProvided = parameters.TryGetValue<TValue>(nameof(Step), out _);
             return base.SetParametersAsync(parameters);
         }
 
@@ -383,9 +385,9 @@ namespace nortetix.UI
                 // lose precision. For example, Min and Max of long.MaxValue-1 and long.MaxValue
                 // compare equal.
                 double maxAsDouble = Convert.ToDouble(Max, CultureInfo.InvariantCulture);
-                // Step is null only for a nullable TValue. A non-nullable Step left unset is 0 and
-                // is reported below.
-                double? stepAsDouble = Step is null ? null : Convert.ToDouble(Step, CultureInfo.InvariantCulture);
+                // A Step left unset is not checked: the slider then takes the browser's default
+                // step. An explicit Step of 0 or less is reported below.
+                double? stepAsDouble = Step is null || !_stepProvided ? null : Convert.ToDouble(Step, CultureInfo.InvariantCulture);
 
                 if (minAsDouble >= maxAsDouble)
                 {

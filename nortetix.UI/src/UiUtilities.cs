@@ -202,8 +202,8 @@ namespace nortetix.UI
         /// unguarded too.
         /// </summary>
         [DynamicDependency(DynamicallyAccessedMemberTypes.All, "p11Js.Modal", "focusModalAndTrap")]
-        public static ValueTask FocusModalAndTrapAsync(IJSRuntime jsRuntime, ElementReference element, string elementId, string restoreFocusId, bool preventScroll, bool closeOnOutsideClick) =>
-            jsRuntime.InvokeVoidAsync("p11Js.Modal.focusModalAndTrap", element, elementId, restoreFocusId, preventScroll, closeOnOutsideClick);
+        public static ValueTask FocusModalAndTrapAsync(IJSRuntime jsRuntime, ElementReference element, string elementId, string restoreFocusId, bool preventScroll, bool closeOnOutsideClick, DotNetObjectReference<P11Modal> dotNetCompRef) =>
+            jsRuntime.InvokeVoidAsync("p11Js.Modal.focusModalAndTrap", element, elementId, restoreFocusId, preventScroll, closeOnOutsideClick, dotNetCompRef);
 
         [DynamicDependency(DynamicallyAccessedMemberTypes.All, "p11Js.Modal", "releaseModal")]
         public static ValueTask ReleaseModalAsync(IJSRuntime jsRuntime, string elementId) =>

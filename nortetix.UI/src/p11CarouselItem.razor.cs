@@ -255,11 +255,12 @@ namespace nortetix.UI
 
         public async Task Next()
         {
-            // Stopping first gives a full interval after a manual step.
+            // Stopping first gives a full interval after a manual step. A unit on its parent's
+            // master ticks runs no timer of its own, as in OnInitialized.
             StopRotation();
             MoveToNext();
             await InvokeAsync(StateHasChanged);
-            if (AutoCycle) StartRotation();
+            if (AutoCycle && !(IsControlledByParent && Parent != null)) StartRotation();
         }
 
         public async Task Previous()
@@ -272,7 +273,7 @@ namespace nortetix.UI
             Parent?.NotifyStateChanged();
             await OnIndexChanged.InvokeAsync(_currentIndex);
             await InvokeAsync(StateHasChanged);
-            if (AutoCycle) StartRotation();
+            if (AutoCycle && !(IsControlledByParent && Parent != null)) StartRotation();
         }
 
         public async Task GoTo(int index)
@@ -286,7 +287,7 @@ namespace nortetix.UI
             Parent?.NotifyStateChanged();
             await OnIndexChanged.InvokeAsync(_currentIndex);
             await InvokeAsync(StateHasChanged);
-            if (AutoCycle) StartRotation();
+            if (AutoCycle && !(IsControlledByParent && Parent != null)) StartRotation();
         }
 
         public void Dispose()

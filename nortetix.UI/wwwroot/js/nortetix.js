@@ -152,10 +152,11 @@ window.p11Js = (() => {
 
         Modal: {
             registerEventStateService(ref) { modalRef = ref; },
-            focusModalAndTrap(el, elementId, restoreFocusId, preventScroll, closeOnOutsideClick) {
+            // A P11Modal passes its own reference for Escape; the message boxes registered theirs above.
+            focusModalAndTrap(el, elementId, restoreFocusId, preventScroll, closeOnOutsideClick, ref) {
                 trap({
                     el, id: elementId, restoreFocusId, preventScroll,
-                    escape: () => call(modalRef, 'HandleNativeBack', false, elementId),
+                    escape: () => ref ? call(ref, 'HandleEscapeKey') : call(modalRef, 'HandleNativeBack', false, elementId),
                     outside: e => closeOnOutsideClick && clickBackdrop(e, el)
                 });
             },
