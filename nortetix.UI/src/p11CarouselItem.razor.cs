@@ -65,7 +65,7 @@ namespace nortetix.UI
             }
 
             // 2. SETUP: Nur subscriben, wenn wir im Master-Modus sind
-            if (IsControlledByParent && Parent != null)
+            if (RunsOnMasterTicks)
             {
                 // Subscribing to the parent and running an own timer exclusively; these handlers
                 // are removed again in Dispose.
@@ -249,18 +249,23 @@ namespace nortetix.UI
         /// </summary>
         private void StopRotation() => _timer?.Stop();
 
+        /// <summary>
+        /// A unit on its parent's master ticks runs no timer of its own, neither from
+        /// OnInitialized nor after a manual step.
+        /// </summary>
+        private bool RunsOnMasterTicks => IsControlledByParent && Parent != null;
+
         
 
         // --- Public API (für Buttons oder Kommandos) ---
 
         public async Task Next()
         {
-            // Stopping first gives a full interval after a manual step. A unit on its parent's
-            // master ticks runs no timer of its own, as in OnInitialized.
+            // Stopping first gives a full interval after a manual step.
             StopRotation();
             MoveToNext();
             await InvokeAsync(StateHasChanged);
-            if (AutoCycle && !(IsControlledByParent && Parent != null)) StartRotation();
+            if (AutoCycle && !RunsOnMasterTicks) StartRotation();
         }
 
         public async Task Previous()
@@ -273,7 +278,7 @@ namespace nortetix.UI
             Parent?.NotifyStateChanged();
             await OnIndexChanged.InvokeAsync(_currentIndex);
             await InvokeAsync(StateHasChanged);
-            if (AutoCycle && !(IsControlledByParent && Parent != null)) StartRotation();
+            if (AutoCycle && !RunsOnMasterTicks) StartRotation();
         }
 
         public async Task GoTo(int index)
@@ -287,7 +292,7 @@ namespace nortetix.UI
             Parent?.NotifyStateChanged();
             await OnIndexChanged.InvokeAsync(_currentIndex);
             await InvokeAsync(StateHasChanged);
-            if (AutoCycle && !(IsControlledByParent && Parent != null)) StartRotation();
+            if (AutoCycle && !RunsOnMasterTicks) StartRotation();
         }
 
         public void Dispose()
